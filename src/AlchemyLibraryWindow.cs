@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Alignment;
 using static AlchemyData;
 
 /// <summary>

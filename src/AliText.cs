@@ -80,7 +80,7 @@ public class AliText : MonoBehaviour
 
 		var t = new TextGenerator();
 		// 段落区切り
-		if (AliLanguage.GetLang() != AliLanguage.Lang.JPN)
+		if (AliLanguage.GetLang() != AliLanguage.ALI_LANGUAGE.ALI_LANGUAGE_JA)
 		{
 
 			int start = 0;     // ひとつの段落の開始文字

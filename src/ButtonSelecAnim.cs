@@ -1,4 +1,3 @@
-using Alignment;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
-using Alignment;
 
 /// <summary>
 /// Slider that moves the triangle marker along the bar's width, with 0 at the left edge and 1 at

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Alignment;
 
 /// <summary>
 /// End screen. It loads data, fades in, then offers a link button (0) and a return-to-title button
@@ -53,7 +52,7 @@ public class EndScene : ParentScene
                     {
                         // Only Japanese gets the Japanese title. Every other language shows the
                         // English one.
-                        if(AliLanguage.GetLang() == LANGUAGE_DEFINE.LANG_JP)
+                        if(AliLanguage.GetLang() == AliLanguage.ALI_LANGUAGE.ALI_LANGUAGE_JA)
                         {
                             m_titleEN.SetActive(false);
                             m_titleJP.SetActive(true);

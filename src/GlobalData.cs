@@ -9,8 +9,8 @@ public static class GlobalData
 {
     private static SaveData g_saveData = new SaveData();
     private static bool g_titleFirst = true;
-    private static RenterixJsonFile g_stringDataFile = null;
-    private static RenterixJsonFile g_stringDataFileTaihi = null;
+    private static AliJsonFile g_stringDataFile = null;
+    private static AliJsonFile g_stringDataFileTaihi = null;
     /// <summary>
     /// One entry of localized text. The id is stored as object but GetStringData casts it back to
     /// string, so only string ids can be matched.
@@ -126,15 +126,15 @@ public static class GlobalData
     /// </summary>
     public static void SetFlag(FLAG_ID no)
     {
-        RenterixMain.SetBitArray(g_gameData.flag, (int)no);
+        AliMain.SetBitArray(g_gameData.flag, (int)no);
     }
     public static void UnsetFlag(FLAG_ID no)
     {
-        RenterixMain.UnsetBitArray(g_gameData.flag, (int)no);
+        AliMain.UnsetBitArray(g_gameData.flag, (int)no);
     }
     public static bool IsFlag(FLAG_ID no)
     {
-        return RenterixMain.GetBitArray(g_gameData.flag, (int)no);
+        return AliMain.GetBitArray(g_gameData.flag, (int)no);
     }
 
     /// <summary>
@@ -142,27 +142,27 @@ public static class GlobalData
     /// </summary>
     public static void SetLibraryFlag(int no)
     {
-        RenterixMain.SetBitArray(g_gameData.libraryFlag, no);
+        AliMain.SetBitArray(g_gameData.libraryFlag, no);
     }
     public static bool IsLibraryFlag(int no)
     {
-        return RenterixMain.GetBitArray(g_gameData.libraryFlag, no);
+        return AliMain.GetBitArray(g_gameData.libraryFlag, no);
     }
     
-    public static void SetLangChange(RenterixLanguage.RENTERIX_LANGUAGE jp)
+    public static void SetLangChange(AliLanguage.ALI_LANGUAGE jp)
     {
         g_saveData.langChange = jp;
     }
 
     /// <summary>
-    /// RENTERIX_LANGUAGE_NON marks that no language has been chosen and saved yet.
+    /// ALI_LANGUAGE_NON marks that no language has been chosen and saved yet.
     /// </summary>
     public static bool IsLangChange()
     {
-        return g_saveData.langChange != RenterixLanguage.RENTERIX_LANGUAGE.RENTERIX_LANGUAGE_NON;
+        return g_saveData.langChange != AliLanguage.ALI_LANGUAGE.ALI_LANGUAGE_NON;
     }
 
-    public static RenterixLanguage.RENTERIX_LANGUAGE GetLangChange()
+    public static AliLanguage.ALI_LANGUAGE GetLangChange()
     {
         return g_saveData.langChange;
     }
@@ -489,7 +489,7 @@ public static class GlobalData
     {
         if (g_stringDataFile==null && g_stringData.Count<=0)
         {
-            g_stringDataFile=new RenterixJsonFile(RawTextFile);
+            g_stringDataFile=new AliJsonFile(RawTextFile);
         }
     }
 
@@ -500,7 +500,7 @@ public static class GlobalData
     public static void ChangeLang()
     {
         string[] id=g_stringDataFileTaihi.GetIdArray();
-        string langName=RenterixLanguage.GetLanguageName();
+        string langName=AliLanguage.GetLanguageName();
         string[] data=g_stringDataFileTaihi.GetDataArray(langName);
         g_stringData.Clear();
         for(int i=0;i<id.Length;i++)
@@ -512,10 +512,10 @@ public static class GlobalData
     /// Order matters: the language is recorded in the save settings, then switched, and only then
     /// is the text rebuilt, so ChangeLang reads the new language name.
     /// </summary>
-    public static void ChangeLanguage(RenterixLanguage.RENTERIX_LANGUAGE lang)
+    public static void ChangeLanguage(AliLanguage.ALI_LANGUAGE lang)
     {
         SetLangChange(lang);
-        RenterixLanguage.ChangeLang(lang);
+        AliLanguage.ChangeLang(lang);
         ChangeLang();
     }
     
@@ -533,7 +533,7 @@ public static class GlobalData
                 if (g_stringDataFile.IsReadEnd())
                 {
                     string[] id=g_stringDataFile.GetIdArray();
-                    string langName=RenterixLanguage.GetLanguageName();
+                    string langName=AliLanguage.GetLanguageName();
                     string[] data=g_stringDataFile.GetDataArray(langName);
                     g_stringDataFileTaihi = g_stringDataFile;
                     g_stringDataFile = null;

@@ -187,7 +187,7 @@ public class ItemInfoMini : MonoBehaviour
 					ItemData itemData = GlobalFileData.GetItemData(id);
 					// The kind is formatted as a 4-digit string key, so kind 5 looks up
 					// "ST_ITEMKIND0005" if the helper zero-pads as its arguments suggest.
-					this.m_typeText.text = GlobalData.GetStringData("ST_ITEMKIND" + RenterixMain.RenterixNumberString(itemData.kind, 4, 10));
+					this.m_typeText.text = GlobalData.GetStringData("ST_ITEMKIND" + AliMain.AliNumberString(itemData.kind, 4, 10));
 					bool flag5 = itemData.sell <= 0;
 					if (flag5)
 					{

@@ -15,7 +15,7 @@ public class ItemLibraryWindow : MonoBehaviour
 		this.m_id = id;
 		this.m_num = num;
 		this.m_itemData = GlobalFileData.GetItemData(this.m_id);
-		this.m_kindText.text = GlobalData.GetStringData("ST_ITEMKIND" + RenterixMain.RenterixNumberString(this.m_itemData.kind, 4, 10));
+		this.m_kindText.text = GlobalData.GetStringData("ST_ITEMKIND" + AliMain.AliNumberString(this.m_itemData.kind, 4, 10));
 		bool flag = this.m_itemData.lv > 0;
 		if (flag)
 		{

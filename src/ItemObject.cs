@@ -144,8 +144,8 @@ public class ItemObject : MonoBehaviour {
 						// with whatever is found there.
 						obj = m_manager.GetItemObjectFromWorldPos(m_moveObject.position);
 						if ( obj != null ) {
-							bool lv;
-							m_data = obj.ChangeItem(m_data, out lv);
+							bool lv = false;
+							m_data = obj.ChangeItem(m_data, ref lv);
 							SetItemIcon(m_data.id, m_data.num);
 							m_manager.CusorMove(m_x, m_y);
 						}
@@ -333,8 +333,8 @@ public class ItemObject : MonoBehaviour {
 		// Item data is read before the merge, because afterwards m_data holds what came back from
 		// the target.
 		ItemData nowItemData = GlobalFileData.GetItemData(m_data.id);
-		bool lvup;
-		m_data = changeObject.ChangeItem(m_data, out lvup);
+		bool lvup = false;
+		m_data = changeObject.ChangeItem(m_data, ref lvup);
 		SetItemIcon(m_data.id, m_data.num);
 		m_manager.CusorMove(changeObject.m_x, changeObject.m_y);
 		// An empty result with lvUp means two items became one, which may drop bonus items next to
@@ -403,7 +403,7 @@ public class ItemObject : MonoBehaviour {
 	/// Merges two equal ids into the next level, swaps at max level or with different ids, and
 	/// returns what the caller now holds.
 	/// </summary>
-	virtual public ItemOneData ChangeItem(ItemOneData data, out bool lvUp) {
+	virtual public ItemOneData ChangeItem(ItemOneData data, ref bool lvUp) {
 		ItemOneData ret = ItemOneData.Zero();
 		lvUp = false;
 		if ( m_data.id == data.id && data.id != 0 ) {

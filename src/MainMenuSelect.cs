@@ -1,5 +1,4 @@
 using UnityEngine;
-using AliMain;
 
 //メインメニューでの選択処理
 public class MainMenuSelect : MonoBehaviour

@@ -1,4 +1,3 @@
-using AliMain;
 using UnityEngine;
 using UnityEngine.UI;
 

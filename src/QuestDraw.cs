@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using static AlchemyItemClass;
 
 public class QuestDraw : MonoBehaviour{
     public QuestOne[] m_questOne;

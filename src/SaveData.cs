@@ -11,8 +11,8 @@ public class SaveData
     public byte bgm = 255;
     public byte se = 255;
     public bool vibration =true;
-    public RenterixLanguage.RENTERIX_LANGUAGE langChange =
-        RenterixLanguage.RENTERIX_LANGUAGE.RENTERIX_LANGUAGE_NON;
+    public AliLanguage.ALI_LANGUAGE langChange =
+        AliLanguage.ALI_LANGUAGE.ALI_LANGUAGE_NON;
     /// <summary>
     /// Each of the 22 entries is one byte and is written as is. The defaults are set in the
     /// constructor.
@@ -260,7 +260,7 @@ public class SaveData
             data.keyBoardData[i] = bin[pos + i];
         }
         pos += data.keyBoardData.Length;
-        data.langChange = (RenterixLanguage.RENTERIX_LANGUAGE)SetByteToInt(bin, pos);
+        data.langChange = (AliLanguage.ALI_LANGUAGE)SetByteToInt(bin, pos);
         pos += 4;
         for (int no = 0; no < data.gameData.Length; no++)
         {

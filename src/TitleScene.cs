@@ -60,12 +60,12 @@ public class TitleScene : ParentScene {
     }
     void SetText() {
         for (int i=0;i< m_changeText.Length; i++) {
-            m_changeText[i].text = GlobalData.GetStringData("ST_TITLE"+RenterixMain.RenterixNumberString(i+1,3));
+            m_changeText[i].text = GlobalData.GetStringData("ST_TITLE"+AliMain.AliNumberString(i+1,3));
         }
         for (int i = 0; i < m_cleditText.Length; i++) {
-            m_cleditText[i].text = GlobalData.GetStringData("ST_CREDIT" + RenterixMain.RenterixNumberString(i + 1, 3));
+            m_cleditText[i].text = GlobalData.GetStringData("ST_CREDIT" + AliMain.AliNumberString(i + 1, 3));
         }
-        if (RenterixLanguage.GetLang() == RenterixLanguage.RENTERIX_LANGUAGE.RENTERIX_LANGUAGE_JA) {
+        if (AliLanguage.GetLang() == AliLanguage.ALI_LANGUAGE.ALI_LANGUAGE_JA) {
             m_titleEN.SetActive(false);
             m_titleJP.SetActive(true);
         } else {
@@ -157,10 +157,10 @@ public class TitleScene : ParentScene {
             } else if (GameInput.IsKeyDown(GameInput.INPUT_KEY_ID.INPUT_KEY_START)) {
                 m_creditBtn.OnPush();
             } else if (Keyboard.current != null && Keyboard.current[Key.F5].wasPressedThisFrame) {
-                if (RenterixLanguage.GetLang() != RenterixLanguage.RENTERIX_LANGUAGE.RENTERIX_LANGUAGE_JA) {
-                    GlobalData.ChangeLanguage(RenterixLanguage.RENTERIX_LANGUAGE.RENTERIX_LANGUAGE_JA);
+                if (AliLanguage.GetLang() != AliLanguage.ALI_LANGUAGE.ALI_LANGUAGE_JA) {
+                    GlobalData.ChangeLanguage(AliLanguage.ALI_LANGUAGE.ALI_LANGUAGE_JA);
                 } else {
-                    GlobalData.ChangeLanguage(RenterixLanguage.RENTERIX_LANGUAGE.RENTERIX_LANGUAGE_EN);
+                    GlobalData.ChangeLanguage(AliLanguage.ALI_LANGUAGE.ALI_LANGUAGE_EN);
                 }
                 // The texts are refreshed right after the switch so the title, menu and credit
                 // strings show the new language.

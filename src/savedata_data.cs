@@ -21,11 +21,11 @@ public class ItemData
     public ItemData(IList list)
     {
         int cnt = 0;
-        this.id = RenterixMain.RenterixStringNumber(list[cnt++]);
-        this.kind = RenterixMain.RenterixStringNumber(list[cnt++]);
-        this.next = RenterixMain.RenterixStringNumber(list[cnt++]);
-        this.lv = RenterixMain.RenterixStringNumber(list[cnt++]);
-        this.sell = RenterixMain.RenterixStringNumber(list[cnt++]);
+        this.id = AliMain.AliStringNumber(list[cnt++]);
+        this.kind = AliMain.AliStringNumber(list[cnt++]);
+        this.next = AliMain.AliStringNumber(list[cnt++]);
+        this.lv = AliMain.AliStringNumber(list[cnt++]);
+        this.sell = AliMain.AliStringNumber(list[cnt++]);
     }
     public int GetNext()
     {
@@ -43,8 +43,8 @@ public class ItemBoxData
     public ItemBoxData(IList list)
     {
         int cnt = 0;
-        this.id = RenterixMain.RenterixStringNumber(list[cnt++]);
-        this.cnt = RenterixMain.RenterixStringNumber(list[cnt++]);
+        this.id = AliMain.AliStringNumber(list[cnt++]);
+        this.cnt = AliMain.AliStringNumber(list[cnt++]);
         itemId = new int[12];
         itemProb = new int[12];
         probMax = 0;
@@ -52,8 +52,8 @@ public class ItemBoxData
         // draw.
         for (int i = 0; i < itemId.Length; i++)
         {
-            itemId[i] = RenterixMain.RenterixStringNumber(list[cnt++]);
-            itemProb[i] = RenterixMain.RenterixStringNumber(list[cnt++]);
+            itemId[i] = AliMain.AliStringNumber(list[cnt++]);
+            itemProb[i] = AliMain.AliStringNumber(list[cnt++]);
             if (itemId[i] > 0)
             {
                 probMax += itemProb[i];
@@ -67,7 +67,7 @@ public class ItemBoxData
     /// </summary>
     public int GetRandomItem()
     {
-        int prob = RenterixMain.GetRandom(probMax);
+        int prob = AliMain.GetRandom(probMax);
         for(int i=0;i<itemId.Length;i++)
         {
             if (itemId[i] > 0)
@@ -99,12 +99,12 @@ public class LvData
     public LvData(IList list)
     {
         int cnt = 0;
-        this.exp = RenterixMain.RenterixStringNumber(list[cnt++]);
-        this.stamina = RenterixMain.RenterixStringNumber(list[cnt++]);
-        this.battle = RenterixMain.RenterixStringNumber(list[cnt++]);
-        this.move = RenterixMain.RenterixStringNumber(list[cnt++]);
-        this.harvest = RenterixMain.RenterixStringNumber(list[cnt++]);
-        this.carry = RenterixMain.RenterixStringNumber(list[cnt++]);
+        this.exp = AliMain.AliStringNumber(list[cnt++]);
+        this.stamina = AliMain.AliStringNumber(list[cnt++]);
+        this.battle = AliMain.AliStringNumber(list[cnt++]);
+        this.move = AliMain.AliStringNumber(list[cnt++]);
+        this.harvest = AliMain.AliStringNumber(list[cnt++]);
+        this.carry = AliMain.AliStringNumber(list[cnt++]);
     }
 }
 public class AlchemyItemData
@@ -114,8 +114,8 @@ public class AlchemyItemData
     public AlchemyItemData(IList list)
     {
         int cnt = 0;
-        this.id = RenterixMain.RenterixStringNumber(list[cnt++]);
-        this.sell = RenterixMain.RenterixStringNumber(list[cnt++]);
+        this.id = AliMain.AliStringNumber(list[cnt++]);
+        this.sell = AliMain.AliStringNumber(list[cnt++]);
     }
 }
 public class AlchemyData
@@ -132,13 +132,13 @@ public class AlchemyData
     public AlchemyData(IList list)
     {
         int cnt = 0;
-        this.id = RenterixMain.RenterixStringNumber(list[cnt++]);
+        this.id = AliMain.AliStringNumber(list[cnt++]);
         itemIds= new int[3];
         itemOnlys= new bool[3];
         for(int i=0;i<itemIds.Length;i++)
         {
-            itemIds[i] = RenterixMain.RenterixStringNumber(list[cnt++]);
-            itemOnlys[i] = RenterixMain.RenterixStringNumber(list[cnt++])!=0;
+            itemIds[i] = AliMain.AliStringNumber(list[cnt++]);
+            itemOnlys[i] = AliMain.AliStringNumber(list[cnt++])!=0;
         }
     }
 }
@@ -155,11 +155,11 @@ public class QuestData
     public QuestData(IList list)
     {
         int cnt = 0;
-        this.id = RenterixMain.RenterixStringNumber(list[cnt++]);
-        this.alchemyItemId = RenterixMain.RenterixStringNumber(list[cnt++]);
-        this.sell = RenterixMain.RenterixStringNumber(list[cnt++]);
-        this.day = RenterixMain.RenterixStringNumber(list[cnt++]);
-        this.contribution = RenterixMain.RenterixStringNumber(list[cnt++]);
+        this.id = AliMain.AliStringNumber(list[cnt++]);
+        this.alchemyItemId = AliMain.AliStringNumber(list[cnt++]);
+        this.sell = AliMain.AliStringNumber(list[cnt++]);
+        this.day = AliMain.AliStringNumber(list[cnt++]);
+        this.contribution = AliMain.AliStringNumber(list[cnt++]);
     }
 }
 
@@ -171,9 +171,9 @@ public class MapOneData
     public MapOneData(IList list)
     {
         int cnt = 0;
-        this.id = RenterixMain.RenterixStringNumber(list[cnt++]);
-        this.rank = RenterixMain.RenterixStringNumber(list[cnt++]);
-        this.exp = RenterixMain.RenterixStringNumber(list[cnt++]);
+        this.id = AliMain.AliStringNumber(list[cnt++]);
+        this.rank = AliMain.AliStringNumber(list[cnt++]);
+        this.exp = AliMain.AliStringNumber(list[cnt++]);
     }
 }
 /// <summary>
@@ -191,26 +191,26 @@ public class MapData
     public MapData(IList list)
     {
         int cnt = 0;
-        this.id = RenterixMain.RenterixStringNumber(list[cnt++]);
-        this.rank = RenterixMain.RenterixStringNumber(list[cnt++]);
+        this.id = AliMain.AliStringNumber(list[cnt++]);
+        this.rank = AliMain.AliStringNumber(list[cnt++]);
         itemId = new int[9];
         itemProb = new int[9];
         probMax = 0;
         for (int i = 0; i < itemId.Length; i++)
         {
-            itemId[i] = RenterixMain.RenterixStringNumber(list[cnt++]);
-            itemProb[i] = RenterixMain.RenterixStringNumber(list[cnt++]);
+            itemId[i] = AliMain.AliStringNumber(list[cnt++]);
+            itemProb[i] = AliMain.AliStringNumber(list[cnt++]);
             if (itemId[i] > 0)
             {
                 probMax += itemProb[i];
             }
         }
-        day = RenterixMain.RenterixStringNumber(list[cnt++]);
+        day = AliMain.AliStringNumber(list[cnt++]);
     }
 
     public int GetRandomItem()
     {
-        int prob = RenterixMain.GetRandom(probMax);
+        int prob = AliMain.GetRandom(probMax);
         for(int i=0;i<itemId.Length;i++)
         {
             if (itemId[i] > 0)
