@@ -97,9 +97,12 @@ namespace UnityEngine
 				{
 					return 1.0f;
 				}
-				return m_time / m_state.length;
+				float t = m_time / m_state.length;
+				return m_state.loop ? t % 1.0f : t;
 			}
 		}
+
+		float RawTime { get { return m_state.length <= 0 ? 1.0f : m_time / m_state.length; } }
 
 		public void Play(int stateNameHash, int layer, float normalizedTime)
 		{
@@ -129,10 +132,10 @@ namespace UnityEngine
 			{
 				return;
 			}
-			float before = m_lastTime < 0 ? -0.001f : NormalizedTime;
+			float before = m_lastTime < 0 ? -0.001f : RawTime;
 			m_time += Time.deltaTime * speed;
 			m_lastTime = m_time;
-			float now = NormalizedTime;
+			float now = RawTime;
 			State current = m_state;
 			foreach (var e in current.events.ToArray())
 			{
