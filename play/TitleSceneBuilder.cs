@@ -50,7 +50,7 @@ public static class TitleSceneBuilder
 		for (int i = 0; i < 3; i++)
 		{
 			GameObject go = Kit.Obj("Slot" + (i + 1), window.transform);
-			var slot = go.AddComponent<SaveLoadOne>();
+			var slot = window.m_saveLoadOne[i] = go.AddComponent<SaveLoadOne>();
 			slot.m_anim = Kit.SelectAnim(go);
 			slot.m_dayNum = Kit.Number("Day", go.transform, 2);
 			slot.m_lvNum = Kit.Number("Lv", go.transform, 2);

@@ -437,7 +437,7 @@ public static class GameInput
             return 0xFF;
         }
         //ためうち
-        for (GamepadButton i = GamepadButton.A; i <= GamepadButton.Start; i++)
+        for (GamepadButton i = GamepadButton.Y; i <= GamepadButton.Start; i++)
         {
             if (Gamepad.current[i].isPressed == true)
             {

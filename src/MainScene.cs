@@ -60,9 +60,9 @@ public class MainScene : MonoBehaviour
                     int maxRate = -1;
                     for (int i = 0; i < Screen.resolutions.Length; i++)
                     {
-                        // Candidates are the resolutions that are not exactly 16:9, and of those
-                        // the one nearest the current width wins.
-                        if (Screen.resolutions[i].width * 9 != 16 * Screen.resolutions[i].height)
+                        // Candidates are the resolutions that are exactly 16:9, and of those the
+                        // one nearest the current width wins.
+                        if (Screen.resolutions[i].width * 9 == 16 * Screen.resolutions[i].height)
                         {
                             if (maxRate < 0)
                             {
@@ -271,17 +271,27 @@ public class MainScene : MonoBehaviour
         }
     }
 
+    private byte[] m_saveData;
+
     public void StartSaveSaveData(string fileName, byte[] data, bool timer=true)
     {
+        if (timer)
+        {
+            m_saveFileTimer = UPDATE_SPAN;
+        }
+        string path = System.IO.Path.Combine(Application.persistentDataPath, fileName);
+        System.IO.File.WriteAllBytes(path, data);
     }
 
     public void StartLoadSaveData(string fileName)
     {
+        string path = System.IO.Path.Combine(Application.persistentDataPath, fileName);
+        m_saveData = System.IO.File.Exists(path) ? System.IO.File.ReadAllBytes(path) : null;
     }
 
     public byte[] GetSaveData()
     {
-        return null;
+        return m_saveData;
     }
 
 

@@ -236,13 +236,13 @@ public class SaveData
     public static SaveData SaveDataFromByte(byte[] bin)
     {
         int pos = 0;
-        SetByteToInt(bin, 0);
-        pos += 4;
         Debug.Log("SaveDataSize:" + SaveDataByteSize().ToString());
         if (bin.Length < SaveDataByteSize())
         {
             return null;
         }
+        SetByteToInt(bin, 0);
+        pos += 4;
         // Settings and slots start from the constructor defaults and are then overwritten field by
         // field from the block.
         SaveData data = new SaveData();

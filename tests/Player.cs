@@ -1,9 +1,10 @@
 // Plays the game as a player does: boots the start's own builders and loop with a fresh save
 // folder, then types the same commands as at the console.
 using System;
+using System.Diagnostics;
 using System.IO;
-using System.Linq;
 using UnityEngine;
+using UnityEngine.InputSystem;
 using Xunit;
 
 [CollectionDefinition("loop", DisableParallelization = true)]
@@ -13,8 +14,24 @@ public class LoopCollection
 
 public static class Player
 {
-	/// <summary>Boots the title with an empty save folder (or the given save.bin) and the given language.</summary>
-	public static string Boot(byte[] saveBin = null, string lang = "en_US.UTF-8")
+	/// <summary>
+	/// Boots the title with an empty save folder, default settings and no gamepad, in English.
+	/// (The title reads save.bin once a run: a test of the file itself runs the program, see Run.)
+	/// </summary>
+	public static void Boot()
+	{
+		Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", NewFolder(null));
+		Environment.SetEnvironmentVariable("LANG", "en_US.UTF-8");
+		Gamepad.Disconnect();
+		GlobalData.SetSaveData(new SaveData());
+		if (GlobalData.IsLoad() && AliLanguage.GetLang() != AliLanguage.ALI_LANGUAGE.ALI_LANGUAGE_EN)
+		{
+			GlobalData.ChangeLanguage(AliLanguage.ALI_LANGUAGE.ALI_LANGUAGE_EN);
+		}
+		Host.Boot();
+	}
+
+	static string NewFolder(byte[] saveBin)
 	{
 		string dir = Path.Combine(Path.GetTempPath(), "alchemy-test-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(dir);
@@ -22,9 +39,6 @@ public static class Player
 		{
 			File.WriteAllBytes(Path.Combine(dir, "save.bin"), saveBin);
 		}
-		Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", dir);
-		Environment.SetEnvironmentVariable("LANG", lang);
-		Host.Boot();
 		return dir;
 	}
 
@@ -33,6 +47,26 @@ public static class Player
 		foreach (string c in commands)
 		{
 			Host.Run(c);
+		}
+	}
+
+	/// <summary>Runs the start as its own program on a save.bin and the commands; returns what it printed.</summary>
+	public static string Run(byte[] saveBin, params string[] commands)
+	{
+		var info = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Play.dll"))
+		{
+			RedirectStandardInput = true,
+			RedirectStandardOutput = true,
+		};
+		info.Environment["PERSISTENT_DATA_PATH"] = NewFolder(saveBin);
+		info.Environment["LANG"] = "en_US.UTF-8";
+		using (Process p = Process.Start(info))
+		{
+			p.StandardInput.Write(string.Join("\n", commands) + "\n");
+			p.StandardInput.Close();
+			string output = p.StandardOutput.ReadToEnd();
+			p.WaitForExit();
+			return output;
 		}
 	}
 

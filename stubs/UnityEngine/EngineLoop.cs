@@ -193,16 +193,21 @@ namespace UnityEngine
 				MethodInfo m = t.GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
 				if (m != null)
 				{
-					try
-					{
-						m.Invoke(c, null);
-					}
-					catch (TargetInvocationException e)
-					{
-						System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-					}
+					Invoke(m, c, null);
 					return;
 				}
+			}
+		}
+
+		static void Invoke(MethodInfo m, Component c, object[] args)
+		{
+			try
+			{
+				m.Invoke(c, args);
+			}
+			catch (TargetInvocationException e)
+			{
+				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
 			}
 		}
 
@@ -217,7 +222,7 @@ namespace UnityEngine
 						.FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1));
 					if (m != null)
 					{
-						m.Invoke(c, arg == null ? null : new[] { Convert.ChangeType(arg, m.GetParameters()[0].ParameterType) });
+						Invoke(m, c, arg == null ? null : new[] { Convert.ChangeType(arg, m.GetParameters()[0].ParameterType) });
 						break;
 					}
 				}

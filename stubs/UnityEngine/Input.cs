@@ -182,6 +182,9 @@ namespace UnityEngine.InputSystem
 			return current;
 		}
 
+		/// <summary>Host: unplugs the gamepad.</summary>
+		public static void Disconnect() { current = null; }
+
 		public void Press(GamepadButton button) { Tap((int)button); }
 	}
 }
