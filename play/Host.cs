@@ -35,6 +35,7 @@ public static class Host
 			s_registered = true;
 			Addressables.DataPath = FindData();
 			EngineLoop.RegisterScene("TitleScene", TitleSceneBuilder.Build);
+			EngineLoop.RegisterScene("EndScene", EndSceneBuilder.Build);
 		}
 		EngineLoop.QuitRequested = false;
 		EngineLoop.LoadScene("TitleScene");
