@@ -35,6 +35,9 @@ public static class Host
 			s_registered = true;
 			Addressables.DataPath = FindData();
 			EngineLoop.RegisterScene("TitleScene", TitleSceneBuilder.Build);
+			EngineLoop.RegisterScene("GameMainScene", GameMainSceneBuilder.Build);
+			EngineLoop.RegisterScene("ReloadScene", () => Kit.Add<ReloadScene>("Reload").m_main = SharedScene.Build());
+			Addressables.PrefabBuilder = Prefabs.Build;
 		}
 		EngineLoop.QuitRequested = false;
 		EngineLoop.LoadScene("TitleScene");

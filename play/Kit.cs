@@ -122,4 +122,18 @@ public static class Kit
 			m_target.SetActive(on != 0);
 		}
 	}
+
+	/// <summary>A component that an animation clip uses to show the first count of its objects.</summary>
+	public class ClipCount : MonoBehaviour
+	{
+		public GameObject[] m_targets;
+
+		public void OnShow(int count)
+		{
+			for (int i = 0; i < m_targets.Length; i++)
+			{
+				m_targets[i].SetActive(i < count);
+			}
+		}
+	}
 }

@@ -44,4 +44,15 @@ public static class Player
 	}
 
 	public static bool Reported(string line) { return EngineLoop.Reported.Contains(line); }
+
+	/// <summary>The number that an ImageNumber at a path shows (its shown digit sprites, highest first).</summary>
+	public static int Number(string path)
+	{
+		string shown = "";
+		foreach (UnityEngine.UI.Image digit in EngineLoop.FindPath(path).GetComponent<ImageNumber>().m_img)
+		{
+			shown = digit.gameObject.activeSelf ? digit.sprite.name.Substring(3) + shown : shown;
+		}
+		return int.Parse(shown);
+	}
 }
