@@ -163,7 +163,7 @@ public class ScriptMove : MonoBehaviour
 
     public int ScriptStopBGM( object setData, object scliptData )
     {
-        m_scene.BGMPlay(0);
+        m_scene.BGMPlay(-1);
 
         return -2;
     }

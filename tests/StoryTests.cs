@@ -83,4 +83,16 @@ public class StoryTests
 		Player.Do("wait 20");
 		Assert.Equal(new[] { "[sound] GLOBAL_SE_CURSOR_NO" }, EngineLoop.Reported.Skip(from));
 	}
+
+	[Fact]
+	public void BgmFunctionsStopAndPlayTheMusic()
+	{
+		GameMainScene scene = Workshop();
+		int from = EngineLoop.Reported.Count;
+		scene.StartScript(9);
+		Player.Do("wait 120");
+		Assert.False(BGMSoundManager.instance.IsBgmPlay());
+		Player.Do("R", "wait 400");
+		Assert.Equal(new[] { "[sound] BGM_GAME (loop)" }, EngineLoop.Reported.Skip(from).Where(l => l.Contains("BGM")));
+	}
 }
