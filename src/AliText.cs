@@ -381,7 +381,7 @@ public class AliText : MonoBehaviour
 			m_rubyText[m_rubyText.Length - 1].text = "";
 
 			m_timer = 0;
-			m_drawCount = m_mainText.Length - 1;
+			m_drawCount = 0;
 			m_writeLine--; // 最終行は破棄しない
 		}
 		else

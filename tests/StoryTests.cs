@@ -95,4 +95,18 @@ public class StoryTests
 		Player.Do("R", "wait 400");
 		Assert.Equal(new[] { "[sound] BGM_GAME (loop)" }, EngineLoop.Reported.Skip(from).Where(l => l.Contains("BGM")));
 	}
+
+	[Fact]
+	public void AfterTheWindowScrollsTheNextLineTypesFromItsStart()
+	{
+		Player.Boot();
+		var text = Kit.Add<AliText>("Text");
+		text.m_mainText = Kit.Texts("Line", text.transform, 3);
+		text.m_rubyText = Kit.Texts("Ruby", text.transform, 3);
+		text.SetText("a\nb\nc\ndddd");
+		Player.Do("wait 60");
+		text.OnClick();
+		Player.Do("wait 4");
+		Assert.Equal("d", Player.Shown("Text/Line3"));
+	}
 }
