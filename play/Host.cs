@@ -36,6 +36,9 @@ public static class Host
 			Addressables.DataPath = FindData();
 			EngineLoop.RegisterScene("TitleScene", TitleSceneBuilder.Build);
 			EngineLoop.RegisterScene("EndScene", EndSceneBuilder.Build);
+			EngineLoop.RegisterScene("GameMainScene", GameMainSceneBuilder.Build);
+			EngineLoop.RegisterScene("ReloadScene", () => Kit.Add<ReloadScene>("Reload").m_main = SharedScene.Build());
+			Addressables.PrefabBuilder = Prefabs.Build;
 		}
 		EngineLoop.QuitRequested = false;
 		EngineLoop.LoadScene("TitleScene");
