@@ -86,9 +86,12 @@ public class TitleTests
 		Assert.NotEqual("----/--/-- --:--:--", Player.Shown("Title/SaveLoad/Slot2/Date"));
 		Player.Do("DOWN", "A", "wait 30");
 		Assert.Equal(GlobalData.GetStringData("ST_LOAD_CHECK"), Player.Shown("Main/Window/Panel/Message"));
-		Player.Do("A", "wait 30");
+		Player.Do("A", "wait 60");
 		Assert.Equal(5678, GlobalData.GetMoney());
 		Assert.Equal(GlobalData.GetStringData("ST_LOAD_END"), Player.Shown("Main/Window/Panel/Message"));
+		Player.Do("A", "wait 120");
+		Assert.Equal("GameMainScene", UnityEngine.EngineLoop.SceneName);
+		Assert.Equal(5678, Player.Number("Workshop/Money/Number"));
 	}
 
 	[Fact]
