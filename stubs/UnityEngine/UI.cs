@@ -100,16 +100,12 @@ namespace UnityEngine.UI
 
 	public class Scrollbar : MonoBehaviour
 	{
-		public float value;
-
 		public virtual void OnPointerDown(PointerEventData eventData) { }
 		public virtual void OnPointerUp(PointerEventData eventData) { }
 	}
 
 	public class ScrollRect : MonoBehaviour
 	{
-		public Vector2 normalizedPosition;
-
 		public void OnBeginDrag(PointerEventData eventData) { }
 		public void OnDrag(PointerEventData eventData) { }
 		public void OnEndDrag(PointerEventData eventData) { }
