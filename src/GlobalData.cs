@@ -239,7 +239,7 @@ public static class GlobalData
 
     /// <summary>
     /// Moves the calendar on by no days. Stamina resets to 0, the day caps at 99, each character's
-    /// day countdown drops and stops at 0, and every active quest loses one day, not no days.
+    /// day countdown drops by no and stops at 0, and each active quest's days left drop by no.
     /// </summary>
     public static bool AddDay(short no)
     { 
@@ -264,7 +264,7 @@ public static class GlobalData
         {
             if (g_gameData.questId[i] > 0)
             {
-                g_gameData.questDay[i]--;
+                g_gameData.questDay[i]-=no;
                 if (g_gameData.questDay[i] <= 0)
                 {
                     ret = true;
