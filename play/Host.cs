@@ -87,6 +87,10 @@ public static class Host
 			Click(arg);
 			Frames(2);
 			break;
+		case "drag":
+			Drag(arg.Split(' '));
+			Frames(2);
+			break;
 		case "screen":
 			Console.Write(Screen());
 			break;
@@ -129,6 +133,37 @@ public static class Host
 			trigger.OnPointerClick(data);
 		}
 		go.GetComponent<Button>()?.onClick.Invoke();
+		Input.ReleaseMouse();
+	}
+
+	/// <summary>A pointer drag: down on the object at FROM, moves over ten frames, up over the object at TO (no click).</summary>
+	static void Drag(string[] paths)
+	{
+		GameObject from = EngineLoop.FindPath(paths[0]);
+		GameObject to = paths.Length > 1 ? EngineLoop.FindPath(paths[1]) : null;
+		if (from == null || to == null || !from.activeInHierarchy)
+		{
+			Console.WriteLine("nothing to drag at " + string.Join(" ", paths));
+			return;
+		}
+		Vector3 start = from.transform.position;
+		Vector3 end = to.transform.position;
+		var data = new PointerEventData { position = start };
+		Input.PressMouse(start);
+		foreach (EventTrigger trigger in from.GetComponents<EventTrigger>())
+		{
+			trigger.OnPointerDown(data);
+		}
+		for (int i = 1; i <= 10; i++)
+		{
+			Input.mousePosition = start + (end - start) * (i / 10f);
+			Frames(1);
+		}
+		data.position = end;
+		foreach (EventTrigger trigger in from.GetComponents<EventTrigger>())
+		{
+			trigger.OnPointerUp(data);
+		}
 		Input.ReleaseMouse();
 	}
 
