@@ -47,6 +47,7 @@ public class StorageItem : MonoBehaviour
     {
         m_data = ItemObject.ItemOneData.Zero();
         m_itemImage.gameObject.SetActive( false );
+        m_duplicateItemImage.gameObject.SetActive( false );
     }
 
     public void SetFirstStart( int no, int id, int num, StorageWindow manager, bool addF )

@@ -62,13 +62,13 @@ public class TrushItemObject : ItemObject {
 		}
 
 		// Replaces any held item, so only the latest one can be bought back.
-		m_data = data;
+		SetItemIcon(data.id, data.num);
 		return ItemObject.ItemOneData.Zero();
 	}
 
 	public void TrushClear()
 	{
 		m_backImg.SetActive(false);
-		m_data = ItemObject.ItemOneData.Zero();
+		SetItemIcon(0, 0);
 	}
 }
