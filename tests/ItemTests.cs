@@ -54,8 +54,8 @@ public class ItemTests
 		Open("drag " + Grid + "Cell0_0/Move/Icon " + Grid + "Cell1_0", "wait 30",
 			"drag " + Grid + "Cell2_0/Move/Icon " + Grid + "Cell3_0", "wait 30",
 			"drag " + Grid + "Cell4_0/Move/Icon " + Grid + "Cell5_0", "wait 30");
-		Assert.Equal(new[] { 0, 42, 2001, 1001, 56, 56 }, new[] { Item(0, 0), Item(1, 0), Item(2, 0), Item(3, 0), Item(4, 0), Item(5, 0) });
-		Assert.Equal(0, Count(57));
+		Assert.Equal(new[] { 42, 2001, 1001, 56, 56 }, new[] { Item(1, 0), Item(2, 0), Item(3, 0), Item(4, 0), Item(5, 0) });
+		Assert.Equal(0, Count(41) + Count(57));
 	}
 
 	[Fact]
