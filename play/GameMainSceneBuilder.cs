@@ -54,15 +54,21 @@ public static class GameMainSceneBuilder
 		lv.m_expDraw = Gage(lv.transform);
 		scene.m_lvGage = lv;
 
-		var money = Kit.Add<MoneyDraw>("Money", root);
-		money.m_moneyNum = Kit.Number("Number", money.transform, 8);
-		scene.m_moneyDraw = money;
+		scene.m_moneyDraw = Money(root);
 
 		var stamina = Kit.Add<StaminaDraw>("Stamina", root);
 		stamina.m_staminaNum = Kit.Number("Now", stamina.transform, 3);
 		stamina.m_staminaMaxNum = Kit.Number("Max", stamina.transform, 3);
 		stamina.m_staminaDraw = Gage(stamina.transform);
 		scene.m_staminaDraw = stamina;
+	}
+
+	/// <summary>The money counter (the workshop's and the town menus').</summary>
+	public static MoneyDraw Money(Transform parent)
+	{
+		var money = Kit.Add<MoneyDraw>("Money", parent);
+		money.m_moneyNum = Kit.Number("Number", money.transform, 8);
+		return money;
 	}
 
 	static GageDraw Gage(Transform parent)
@@ -142,7 +148,7 @@ public static class GameMainSceneBuilder
 			.AddEvent("Play", 1, "OnShow", 0);
 	}
 
-	static OneTimeText OneTimeText(Transform root)
+	public static OneTimeText OneTimeText(Transform root)
 	{
 		var text = Kit.Add<OneTimeText>("OneTimeText", root);
 		GameObject panel = Kit.Obj("Panel", text.transform);
@@ -152,7 +158,7 @@ public static class GameMainSceneBuilder
 	}
 
 	/// <summary>A two-step button with the press animation; a click runs the handler.</summary>
-	static ButtonSelecAnim Button(string name, Transform parent, UnityAction click)
+	public static ButtonSelecAnim Button(string name, Transform parent, UnityAction click)
 	{
 		GameObject go = Kit.Obj(name, parent);
 		Kit.Click(go, click);
@@ -352,7 +358,16 @@ public static class GameMainSceneBuilder
 		storage.m_selectCursor = Kit.Image("Cursor", storage.transform, "cursor").gameObject;
 		storage.m_backBtn = Button("Back", storage.transform, () => storage.OnPush(-1));
 		scene.m_storageWindow = storage;
+		AlchemyLibraryWindow recipe = RecipeWindow(root, scene.m_touchMask);
+		scene.m_alchemyLibraryWindow = recipe;
+		scene.m_itemLibraryWindow = recipe.m_itemLibraryWindow;
+		scene.m_itemBoxLibraryWindow = recipe.m_itemLibraryWindow.m_itemBoxLibraryWindow;
+		BuildLibraryAndStores(scene, root, recipe);
+	}
 
+	/// <summary>The recipe window (the workshop's library and the quest board's START) with the item and box windows that it opens; each starts hidden.</summary>
+	public static AlchemyLibraryWindow RecipeWindow(Transform root, GameObject touchMask)
+	{
 		var item = Kit.Add<ItemLibraryWindow>("ItemLibrary", root, false);
 		item.m_kindText = Kit.Text("Kind", item.transform);
 		item.m_itemImg = Kit.Image("Icon", item.transform);
@@ -369,7 +384,7 @@ public static class GameMainSceneBuilder
 		item.m_appearanceBtn = Button("Appearance", item.transform, item.OnAppearanceBtn);
 		item.m_btnText = Kit.Text("Label", item.m_appearanceBtn.transform);
 		item.m_backBtn = Button("Back", item.transform, item.OnBackBtn);
-		item.m_touchMask = scene.m_touchMask;
+		item.m_touchMask = touchMask;
 		var box = Kit.Add<ItemBoxLibraryWindow>("ItemBoxLibrary", root, false);
 		box.m_drawParent = new GameObject[5];
 		for (int i = 0; i < 5; i++)
@@ -378,8 +393,6 @@ public static class GameMainSceneBuilder
 		}
 		Kit.Click(Kit.Obj("Back", box.transform), box.OnBackBtn);
 		item.m_itemBoxLibraryWindow = box;
-		scene.m_itemLibraryWindow = item;
-		scene.m_itemBoxLibraryWindow = box;
 
 		var recipe = Kit.Add<AlchemyLibraryWindow>("AlchemyLibrary", root, false);
 		recipe.m_alchemyItemIcon = Kit.Image("Product", recipe.transform);
@@ -398,8 +411,12 @@ public static class GameMainSceneBuilder
 		}
 		recipe.m_backBtn = Button("Back", recipe.transform, recipe.OnClickBack);
 		recipe.m_itemLibraryWindow = item;
-		recipe.m_touchMask = scene.m_touchMask;
-		scene.m_alchemyLibraryWindow = recipe;
+		recipe.m_touchMask = touchMask;
+		return recipe;
+	}
+
+	static void BuildLibraryAndStores(GameMainScene scene, Transform root, AlchemyLibraryWindow recipe)
+	{
 
 		var library = Kit.Add<LibraryWindow>("RecipeLibrary", root, false);
 		library.m_itemParent = Kit.Obj("Recipes", library.transform).transform;
