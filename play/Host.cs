@@ -37,6 +37,7 @@ public static class Host
 			EngineLoop.RegisterScene("TitleScene", TitleSceneBuilder.Build);
 			EngineLoop.RegisterScene("EndScene", EndSceneBuilder.Build);
 			EngineLoop.RegisterScene("GameMainScene", GameMainSceneBuilder.Build);
+			EngineLoop.RegisterScene("MainMenuScene", MainMenuSceneBuilder.Build);
 			EngineLoop.RegisterScene("ReloadScene", () => Kit.Add<ReloadScene>("Reload").m_main = SharedScene.Build());
 			Addressables.PrefabBuilder = Prefabs.Build;
 		}
