@@ -415,9 +415,9 @@ public static class GameMainSceneBuilder
 		return recipe;
 	}
 
+	/// <summary>The recipe library, the crafted store and the quest-clear window; each starts hidden.</summary>
 	static void BuildLibraryAndStores(GameMainScene scene, Transform root, AlchemyLibraryWindow recipe)
 	{
-
 		var library = Kit.Add<LibraryWindow>("RecipeLibrary", root, false);
 		library.m_itemParent = Kit.Obj("Recipes", library.transform).transform;
 		// One cell per recipe of the data (AlchemyData ids 1..6), nine to a row.
