@@ -9,7 +9,7 @@ public class CauldronTests
 	/// The workshop of a game past the town's quest board (scripts 1, 2 and 14 seen), with the
 	/// items in the grid's first cells and what setup sets; the cursor is on cell (0,0).
 	/// </summary>
-	public static void Workshop(Action setup, params int[] items)
+	internal static void Workshop(Action setup, params int[] items)
 	{
 		Player.Boot();
 		GlobalData.ResetSaveData();

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using Xunit;
 
@@ -72,9 +71,7 @@ public class DayTests
 		Player.Do("R", "wait 300");
 		Assert.Equal("GameMainScene", EngineLoop.SceneName);
 		GlobalData.SetFlag(GlobalData.FLAG_ID.SCRIPT11_FLAG);
-		// The town's builder comes with the town's own work; until then its load throws.
-		Exception e = Record.Exception(() => Player.Do("A", "wait 60"));
-		Assert.True(e == null || e.Message == "no builder for scene MainMenuScene");
+		Player.Do("A", "wait 60");
 		Assert.Equal("MainMenuScene", EngineLoop.SceneName);
 		Assert.True(GlobalData.IsFlag(GlobalData.FLAG_ID.SCRIPT12_FLAG));
 		Assert.Equal(new[] { 0, 41, 1011, 0 }, new[] { GlobalData.GetItemId()[0], GlobalData.GetAlchemyItemId()[0], GlobalData.GetPresentBoxItemId()[0], GlobalData.GetPresentBoxItemId()[1] });
