@@ -82,8 +82,6 @@ namespace UnityEngine
 		public bool GetBool(string name) { return m_params.TryGetValue(name, out int v) && v != 0; }
 		public int GetInteger(string name) { return m_params.TryGetValue(name, out int v) ? v : 0; }
 
-		public string CurrentState { get { return m_state?.name; } }
-
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer)
 		{
 			return new AnimatorStateInfo { m_name = m_state?.name ?? "", normalizedTime = NormalizedTime, loop = m_state != null && m_state.loop };

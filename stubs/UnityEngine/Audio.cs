@@ -20,7 +20,7 @@ namespace UnityEngine
 		bool m_playing;
 
 		/// <summary>A clip that does not loop counts as playing for this many seconds.</summary>
-		public static float ClipLength = 0.5f;
+		const float ClipLength = 0.5f;
 		float m_timer;
 
 		public bool isPlaying { get { return m_playing; } }

@@ -14,16 +14,15 @@ namespace UnityEngine
 		static readonly List<GameObject> s_destroy = new List<GameObject>();
 		static readonly Dictionary<string, Action> s_scenes = new Dictionary<string, Action>();
 		static readonly List<Action> s_nextFrame = new List<Action>();
-		static long s_serial;
+		static readonly Dictionary<(Type, string), MethodInfo> s_methods = new Dictionary<(Type, string), MethodInfo>();
 		static string s_pendingScene;
 
 		/// <summary>Every line reported (scenes, sounds, addresses), in order.</summary>
 		public static readonly List<string> Reported = new List<string>();
 		public static bool QuitRequested;
-		public static int FrameCount;
 		public static string SceneName;
 
-		public static IEnumerable<GameObject> Objects { get { return s_objects.Where(o => !o.m_destroyed); } }
+		public static IEnumerable<GameObject> Objects { get { return s_objects; } }
 
 		public static void Report(string line)
 		{
@@ -54,11 +53,7 @@ namespace UnityEngine
 
 		internal static void LoadSceneAtEndOfFrame(string name) { s_pendingScene = name; }
 
-		internal static long Register(GameObject go)
-		{
-			s_objects.Add(go);
-			return ++s_serial;
-		}
+		internal static void Register(GameObject go) { s_objects.Add(go); }
 
 		internal static void RunNextFrame(Action action) { s_nextFrame.Add(action); }
 
@@ -87,7 +82,6 @@ namespace UnityEngine
 		/// <summary>Runs one frame of 1/60 s.</summary>
 		public static void Frame()
 		{
-			Input.BeginFrame();
 			Action[] due = s_nextFrame.ToArray();
 			s_nextFrame.Clear();
 			foreach (Action a in due)
@@ -125,7 +119,6 @@ namespace UnityEngine
 			}
 			s_destroy.Clear();
 			Input.EndFrame();
-			FrameCount++;
 			if (s_pendingScene != null)
 			{
 				string name = s_pendingScene;
@@ -188,14 +181,17 @@ namespace UnityEngine
 		/// <summary>Calls a parameterless method by name, declared on the most derived class that has one.</summary>
 		internal static void Call(Component c, string method)
 		{
-			for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+			if (!s_methods.TryGetValue((c.GetType(), method), out MethodInfo m))
 			{
-				MethodInfo m = t.GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
-				if (m != null)
+				for (Type t = c.GetType(); m == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
 				{
-					Invoke(m, c, null);
-					return;
+					m = t.GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
 				}
+				s_methods[(c.GetType(), method)] = m;
+			}
+			if (m != null)
+			{
+				Invoke(m, c, null);
 			}
 		}
 

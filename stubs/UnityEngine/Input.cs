@@ -42,8 +42,6 @@ namespace UnityEngine
 		/// <summary>Host: the left button comes up after this frame.</summary>
 		public static void ReleaseMouse() { s_mouseRelease = true; }
 
-		internal static void BeginFrame() { }
-
 		internal static void EndFrame()
 		{
 			s_mouseDown = false;

@@ -96,7 +96,6 @@ namespace UnityEngine
 		internal readonly List<Component> m_components = new List<Component>();
 		internal bool m_active = true;
 		internal bool m_keep;
-		internal readonly long m_serial;
 
 		public GameObject() : this("New Game Object") { }
 
@@ -106,7 +105,7 @@ namespace UnityEngine
 			var t = new RectTransform();
 			t.m_gameObject = this;
 			m_components.Add(t);
-			m_serial = EngineLoop.Register(this);
+			EngineLoop.Register(this);
 		}
 
 		public Transform transform { get { return (Transform)m_components[0]; } }
