@@ -7,9 +7,7 @@ public static class EndSceneBuilder
 {
 	public static void Build()
 	{
-		MainScene main = SharedScene.Build();
-		var end = Kit.Add<EndScene>("End");
-		end.m_main = main;
+		var end = SharedScene.Build<EndScene>("End");
 		Transform root = end.transform;
 		end.m_titleJP = Kit.Image("TitleJP", root, "title_jp").gameObject;
 		end.m_titleEN = Kit.Image("TitleEN", root, "title_en").gameObject;

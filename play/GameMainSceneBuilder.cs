@@ -3,16 +3,13 @@
 // six LD buttons, the day, level, money and stamina counters, the windows, the key-config button,
 // the key icons and texts, and the story part.
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 
 public static class GameMainSceneBuilder
 {
 	public static void Build()
 	{
-		MainScene main = SharedScene.Build();
-		var scene = Kit.Add<GameMainScene>("Workshop");
-		scene.m_main = main;
+		var scene = SharedScene.Build<GameMainScene>("Workshop");
 		Transform root = scene.transform;
 		scene.m_changeText = new Text[14];
 		scene.m_switchBtnIcon = new SwitchBtnIcon[17];
@@ -157,14 +154,6 @@ public static class GameMainSceneBuilder
 		return text;
 	}
 
-	/// <summary>A two-step button with the press animation; a click runs the handler.</summary>
-	public static ButtonSelecAnim Button(string name, Transform parent, UnityAction click)
-	{
-		GameObject go = Kit.Obj(name, parent);
-		Kit.Click(go, click);
-		return Kit.SelectAnim(go);
-	}
-
 	/// <summary>
 	/// The item panel. The groups that SetDraw switches for a grid item sit under Data; the
 	/// return-back and storage groups sit beside it. Child i of a group is the button that the
@@ -223,7 +212,7 @@ public static class GameMainSceneBuilder
 	static Text Labelled(GameObject group, string name, System.Action<int> handler, out SwitchBtnIcon icon)
 	{
 		int no = group.transform.childCount;
-		ButtonSelecAnim b = Button(name, group.transform, () => handler(no));
+		ButtonSelecAnim b = Kit.Button(name, group.transform, () => handler(no));
 		icon = Kit.SwitchIcon("Key", b.transform);
 		return Kit.Text("Label", b.transform);
 	}
@@ -299,7 +288,7 @@ public static class GameMainSceneBuilder
 				q.m_upIcon[j] = Kit.Image("Up", item.transform, "up").gameObject;
 				q.m_clearIcon[j] = Kit.Image("Have", item.transform, "have").gameObject;
 			}
-			q.m_clearBtn = Button("ClearBtn", d, () => q.OnClick(-1));
+			q.m_clearBtn = Kit.Button("ClearBtn", d, () => q.OnClick(-1));
 			q.m_clearText = Kit.Text("Label", q.m_clearBtn.transform);
 			q.transform.localPosition = new Vector3(0, -110 * i);
 			quests.m_questOne[i] = q;
@@ -356,7 +345,7 @@ public static class GameMainSceneBuilder
 			Kit.Click(slot.gameObject, slot.OnPush);
 		}
 		storage.m_selectCursor = Kit.Image("Cursor", storage.transform, "cursor").gameObject;
-		storage.m_backBtn = Button("Back", storage.transform, () => storage.OnPush(-1));
+		storage.m_backBtn = Kit.Button("Back", storage.transform, () => storage.OnPush(-1));
 		scene.m_storageWindow = storage;
 		AlchemyLibraryWindow recipe = RecipeWindow(root, scene.m_touchMask);
 		scene.m_alchemyLibraryWindow = recipe;
@@ -381,9 +370,9 @@ public static class GameMainSceneBuilder
 			Kit.Image("Frame", level.transform, "level_frame");
 			Kit.Image("Icon", level.transform);
 		}
-		item.m_appearanceBtn = Button("Appearance", item.transform, item.OnAppearanceBtn);
+		item.m_appearanceBtn = Kit.Button("Appearance", item.transform, item.OnAppearanceBtn);
 		item.m_btnText = Kit.Text("Label", item.m_appearanceBtn.transform);
-		item.m_backBtn = Button("Back", item.transform, item.OnBackBtn);
+		item.m_backBtn = Kit.Button("Back", item.transform, item.OnBackBtn);
 		item.m_touchMask = touchMask;
 		var box = Kit.Add<ItemBoxLibraryWindow>("ItemBoxLibrary", root, false);
 		box.m_drawParent = new GameObject[5];
@@ -409,7 +398,7 @@ public static class GameMainSceneBuilder
 			recipe.m_itemCursor[i] = Kit.Image("Cursor", material.transform, "cursor").gameObject;
 			recipe.m_upIcon[i] = Kit.Image("Up", material.transform, "up").gameObject;
 		}
-		recipe.m_backBtn = Button("Back", recipe.transform, recipe.OnClickBack);
+		recipe.m_backBtn = Kit.Button("Back", recipe.transform, recipe.OnClickBack);
 		recipe.m_itemLibraryWindow = item;
 		recipe.m_touchMask = touchMask;
 		return recipe;
@@ -429,7 +418,7 @@ public static class GameMainSceneBuilder
 			cell.m_cursor = Kit.Image("Cursor", cell.transform, "cursor").gameObject;
 			Kit.Click(cell.gameObject, cell.OnPush);
 		}
-		library.m_backBtn = Button("Back", library.transform, () => library.OnPush(-1));
+		library.m_backBtn = Kit.Button("Back", library.transform, () => library.OnPush(-1));
 		library.m_alchemyLibraryWindow = recipe;
 		scene.m_libraryWindow = library;
 
@@ -443,9 +432,9 @@ public static class GameMainSceneBuilder
 			Kit.Click(cell, () => crafted.OnSelect(no));
 		}
 		crafted.m_cursor = Kit.Image("Cursor", crafted.transform, "cursor").gameObject;
-		crafted.m_sellBtn = Button("Sell", crafted.transform, crafted.OnSellBtn);
+		crafted.m_sellBtn = Kit.Button("Sell", crafted.transform, crafted.OnSellBtn);
 		crafted.m_sellText = Kit.Text("Label", crafted.m_sellBtn.transform);
-		crafted.m_backBtn = Button("Back", crafted.transform, crafted.OnBack);
+		crafted.m_backBtn = Kit.Button("Back", crafted.transform, crafted.OnBack);
 		scene.m_alchemyStorageWindow = crafted;
 
 		var clear = Kit.Add<AlchemyClearWindow>("QuestClear", root, false);

@@ -38,7 +38,7 @@ public static class Host
 			EngineLoop.RegisterScene("EndScene", EndSceneBuilder.Build);
 			EngineLoop.RegisterScene("GameMainScene", GameMainSceneBuilder.Build);
 			EngineLoop.RegisterScene("MainMenuScene", MainMenuSceneBuilder.Build);
-			EngineLoop.RegisterScene("ReloadScene", () => Kit.Add<ReloadScene>("Reload").m_main = SharedScene.Build());
+			EngineLoop.RegisterScene("ReloadScene", () => SharedScene.Build<ReloadScene>("Reload"));
 			Addressables.PrefabBuilder = Prefabs.Build;
 		}
 		EngineLoop.QuitRequested = false;

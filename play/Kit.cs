@@ -67,6 +67,14 @@ public static class Kit
 		return sel;
 	}
 
+	/// <summary>A two-step button with the press animation; a click runs the handler.</summary>
+	public static ButtonSelecAnim Button(string name, Transform parent, UnityAction click)
+	{
+		GameObject go = Obj(name, parent);
+		Click(go, click);
+		return SelectAnim(go);
+	}
+
 	/// <summary>A menu button with its label; a click pushes it.</summary>
 	public static T MenuButton<T>(string name, Transform parent) where T : BaseMenuButton
 	{

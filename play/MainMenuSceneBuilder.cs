@@ -13,9 +13,7 @@ public static class MainMenuSceneBuilder
 
 	public static void Build()
 	{
-		MainScene main = SharedScene.Build();
-		var scene = Kit.Add<MainMenuScene>("Town");
-		scene.m_main = main;
+		var scene = SharedScene.Build<MainMenuScene>("Town");
 		Transform root = scene.transform;
 		scene.m_touchMask = Kit.Obj("TouchMask", root, false);
 
@@ -171,7 +169,7 @@ public static class MainMenuSceneBuilder
 		{
 			window.m_itemSprite[i] = new Sprite("item_kind" + i);
 		}
-		window.m_btn = GameMainSceneBuilder.Button("Order", w, window.OnPush);
+		window.m_btn = Kit.Button("Order", w, window.OnPush);
 		window.m_text = Kit.Text("Label", window.m_btn.transform);
 		menu.m_mapWindow = window;
 		menu.m_backBtn = Labelled("Back", m);
@@ -228,7 +226,7 @@ public static class MainMenuSceneBuilder
 			card.m_mapImg = MapPicture(trip);
 			card.m_onOrder = Kit.Obj("OnOrder", trip);
 			card.m_day = Kit.Number("Day", card.m_onOrder.transform, 2);
-			card.m_clearBtn = GameMainSceneBuilder.Button("Clear", trip, card.OnPush);
+			card.m_clearBtn = Kit.Button("Clear", trip, card.OnPush);
 			card.m_clear = card.m_clearBtn.gameObject;
 			card.m_text[1] = Kit.Text("Label", card.m_clear.transform);
 			guild.m_guildWindow[i] = card;

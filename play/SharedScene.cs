@@ -8,7 +8,16 @@ using UnityEngine.UI;
 
 public static class SharedScene
 {
-	public static MainScene Build()
+	/// <summary>Builds the shared parts and the scene's root object with its scene component, wired to MainScene.</summary>
+	public static T Build<T>(string name) where T : ParentScene
+	{
+		MainScene main = Build();
+		var scene = Kit.Add<T>(name);
+		scene.m_main = main;
+		return scene;
+	}
+
+	static MainScene Build()
 	{
 		var bgm = Kit.Add<AudioSource>("BGM");
 		bgm.loop = true;

@@ -7,9 +7,7 @@ public static class TitleSceneBuilder
 {
 	public static void Build()
 	{
-		MainScene main = SharedScene.Build();
-		var title = Kit.Add<TitleScene>("Title");
-		title.m_main = main;
+		var title = SharedScene.Build<TitleScene>("Title");
 		Transform root = title.transform;
 		title.m_titleJP = Kit.Image("TitleJP", root, "title_jp").gameObject;
 		title.m_titleEN = Kit.Image("TitleEN", root, "title_en").gameObject;
