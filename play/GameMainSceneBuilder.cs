@@ -373,7 +373,8 @@ public static class GameMainSceneBuilder
 		item.m_appearanceBtn = Kit.Button("Appearance", item.transform, item.OnAppearanceBtn);
 		item.m_btnText = Kit.Text("Label", item.m_appearanceBtn.transform);
 		item.m_backBtn = Kit.Button("Back", item.transform, item.OnBackBtn);
-		item.m_touchMask = touchMask;
+		// Its own mask: a press on its hidden "Found in box" button (exp and coin items) never ends, and the scene's mask would stop every key.
+		item.m_touchMask = Kit.Obj("TouchMask", item.transform, false);
 		var box = Kit.Add<ItemBoxLibraryWindow>("ItemBoxLibrary", root, false);
 		box.m_drawParent = new GameObject[5];
 		for (int i = 0; i < 5; i++)

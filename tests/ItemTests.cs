@@ -212,4 +212,17 @@ public class ItemTests
 		Assert.Equal("box_list2", Icon("Workshop/ItemBoxLibrary/Box2"));
 		Assert.Null(Icon("Workshop/ItemBoxLibrary/Box1"));
 	}
+
+	[Fact]
+	public void TheHiddenFoundInBoxButtonOfAnExpItemLeavesKeysActing()
+	{
+		Workshop(0, 2001, 0);
+		Open("START", "wait 30", "LEFT", "A", "wait 60");
+		int from = EngineLoop.Reported.Count;
+		Player.Do("B", "B", "wait 60");
+		Assert.False(EngineLoop.FindPath("Workshop/ItemLibrary").activeSelf);
+		Assert.Contains("[sound] GLOBAL_SE_CANCEL_NO", EngineLoop.Reported.GetRange(from, EngineLoop.Reported.Count - from));
+		Player.Do("START", "wait 30");
+		Assert.True(EngineLoop.FindPath("Workshop/ItemLibrary").activeSelf);
+	}
 }
