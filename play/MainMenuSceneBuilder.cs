@@ -207,10 +207,14 @@ public static class MainMenuSceneBuilder
 		guild.m_guildWindow = new GuildWindow[6];
 		for (int i = 0; i < guild.m_guildWindow.Length; i++)
 		{
-			GuildWindow card = Kit.MenuButton<GuildWindow>("Card" + (i + 1), guild.transform);
+			// A click pushes the card on its idle layout, as on its Clear button; a travelling card has none.
+			GameObject go = Kit.Obj("Card" + (i + 1), guild.transform);
+			ButtonSelecAnim anim = Kit.SelectAnim(go);
+			var card = go.AddComponent<GuildWindow>();
+			card.m_anim = anim;
 			Kit.Image("Chara", card.transform, "guild_chara" + (i + 1));
 			card.m_text = new Text[7];
-			card.m_noOrder = Kit.Obj("NoOrder", card.transform);
+			card.m_noOrder = Kit.Click(Kit.Obj("NoOrder", card.transform), card.OnPush);
 			Transform idle = card.m_noOrder.transform;
 			card.m_text[0] = Kit.Text("Label", idle);
 			card.m_rankImg = new RankImg[4];

@@ -144,6 +144,18 @@ public class TownTests
 	}
 
 	[Fact]
+	public void GuildCardOfATravellingCharacterTakesNoClick()
+	{
+		Town();
+		GlobalData.SetCharaMap(3, 2, 3);
+		Player.Do("DOWN", "DOWN", "A", "wait 150", "click Town/Guild/Card3", "wait 10", "click Town/Guild/Card3", "wait 120");
+		Player.Do("B", "wait 120");
+		Assert.False(EngineLoop.FindPath("Town/Guild").activeSelf);
+		Player.Do("A", "wait 150");
+		Assert.True(EngineLoop.FindPath("Town/Guild").activeSelf);
+	}
+
+	[Fact]
 	public void FirstExpeditionBringsItsThreeBoxesAndEndsTheDay()
 	{
 		Town(F.SCRIPT8_FLAG);
