@@ -30,11 +30,11 @@ public class AliJsonString : AliJsonFile
 				var id = GetIdArray();
 				var lang = AliLanguage.GetLanguageName();
 
-				// If the language column is absent this is null and the loop below throws on
-				// name[i].
+				// If the language column is absent, or the load failed, this is null and the table
+				// stays empty.
 				var name = GetDataArray(lang);
 
-				for (int i = 0; i < id.Length; ++i)
+				for (int i = 0; name != null && i < id.Length; ++i)
 				{
 					// A callback returning true drops the entry at position i.
 					if (m_func == null || !m_func(id, name, i))

@@ -526,6 +526,7 @@ public class AliScript : MonoBehaviour
                 ScriptCharaData data = m_charaData[i];
                 m_charaData.Remove(data);
                 m_charaData.Add(data);
+                m_charaLoad = true;
                 return true;
             }
         }
@@ -1542,11 +1543,15 @@ public class AliScript : MonoBehaviour
     {
         bool _wait = false;
 
-        // Past the last command the script stops and releases every background and character.
+        // Past the last command the script stops and releases every background and character,
+        // with the tweens still running on them.
         if (m_scriptNo >= m_scriptData.Count)
         {
             m_stop = true;
             AllClear();
+            m_charaPos.Clear();
+            m_charaRot.Clear();
+            m_charaScale.Clear();
         }
 
         while ((m_scriptNo < m_scriptData.Count) && _wait == false)

@@ -64,7 +64,10 @@ public class AliScriptSelectButton : MonoBehaviour
 				return;
 			}
 			var info = GetComponent<Animator>().GetCurrentAnimatorStateInfo(0);
-			m_script.OnSelectButtonClick(m_selectNo);
+			if (m_script != null)
+			{
+				m_script.OnSelectButtonClick(m_selectNo);
+			}
 			m_selectNo = -1;
 
 		}

@@ -87,6 +87,7 @@ public class AliText : MonoBehaviour
 			int hit = 0;
 			while (start < text.Length)
 			{
+				hit = start;
 				t.Populate(text.Substring(start), m_mainText[0].GetGenerationSettings(m_rect.sizeDelta));//テキストを入れる
 				var ch = t.GetCharactersArray();
 				if (ch.Length == 0)
@@ -520,7 +521,7 @@ public class AliText : MonoBehaviour
 			{
 				// Open tags are closed after the partial text so cut-off markup renders properly.
 				string t = m_text[m_drawLine].Substring(0, m_drawCount);
-				for (int i = 0; i < m_richText.Count; i++)
+				for (int i = m_richText.Count - 1; i >= 0; i--)
 				{
 					t += GetRichEndString(m_richText[i]);
 				}

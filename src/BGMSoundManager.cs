@@ -51,7 +51,7 @@ public class BGMSoundManager : MonoBehaviour {
 					m_timer = m_maxTimer;
 					m_phase++;
 				}
-				m_bgm.volume = (m_maxTimer - m_timer) / m_maxTimer;
+				m_bgm.volume = m_maxTimer > 0 ? (m_maxTimer - m_timer) / m_maxTimer : 0;
 			}
 			else
 			{
@@ -87,7 +87,7 @@ public class BGMSoundManager : MonoBehaviour {
 				m_timer = m_maxTimer;
 				m_phase = 0;
 			}
-			m_bgm.volume = (m_timer) / m_maxTimer;
+			m_bgm.volume = m_maxTimer > 0 ? (m_timer) / m_maxTimer : 1;
 			break;
 		}
 	}

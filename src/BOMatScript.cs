@@ -45,6 +45,7 @@ public class BOMatScript : MonoBehaviour {
 		m_timer = 0;
 		// Starts fully transparent in the chosen colour so Update ramps alpha from 0 up to 1.
 		m_sprite.color = new Color(r, g, b, 0);
+		m_alpha = 0;
 		m_in = false;
 	}
 

@@ -188,15 +188,10 @@ public static class GameInput
         if(Gamepad.current !=null)
         { 
             byte t = GlobalData.GetSaveKey((int)i);
-            // 0xff marks an unassigned slot; returning here also skips the keyboard check for this
-            // key when a gamepad is connected.
-            if (t == 0xff)
-            {
-                return false;
-            }
+            // 0xff marks an unassigned slot; the keyboard check below still runs for this key.
     		// The saved byte is cast back to a GamepadButton, so the stored values must match that
     		// enum's numbering.
-    		if(Gamepad.current[(UnityEngine.InputSystem.LowLevel.GamepadButton)t].isPressed == true)
+    		if(t != 0xff && Gamepad.current[(UnityEngine.InputSystem.LowLevel.GamepadButton)t].isPressed == true)
             {            
                 return true;
             }

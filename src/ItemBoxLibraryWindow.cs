@@ -24,7 +24,7 @@ public class ItemBoxLibraryWindow : MonoBehaviour
 
         // Panel index from the item id: 1000-1009 is panel 0 and 1010-1019 is panel 1; ids outside
         // the panel range show none.
-        int num = (itemId - 1000) / 10;
+        int num = itemId < 1000 ? -1 : (itemId - 1000) / 10;
 
         for (int i = 0; i < m_drawParent.Length; i++)
         {

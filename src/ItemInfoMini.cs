@@ -25,6 +25,14 @@ public class ItemInfoMini : MonoBehaviour
 		{
 			this.m_changeTextCancel[l].text = GlobalData.GetStringData("ST_CANCEL");
 		}
+		for (int m = 0; m < this.m_changeReturnBack.Length; m++)
+		{
+			this.m_changeReturnBack[m].text = GlobalData.GetStringData("ST_RETURN_BACK");
+		}
+		for (int n = 0; n < this.m_changeStorage.Length; n++)
+		{
+			this.m_changeStorage[n].text = GlobalData.GetStringData("ST_STORAGE");
+		}
 	}
 
 	public bool IsInfoBtnActive()

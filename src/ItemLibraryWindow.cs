@@ -292,7 +292,7 @@ public class ItemLibraryWindow : MonoBehaviour
 						bool flag8 = GameInput.IsKeyOnDown(GameInput.INPUT_KEY_ID.INPUT_KEY_LEFT);
 						if (flag8)
 						{
-							bool flag9 = this.m_select == 1;
+							bool flag9 = this.m_select == 1 && this.m_appearanceBtn.gameObject.activeSelf;
 							if (flag9)
 							{
 								this.OnAppearanceBtn();

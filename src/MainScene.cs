@@ -90,9 +90,8 @@ public class MainScene : MonoBehaviour
         {
             fullScreenCheck = false;
             
-            // Windowed checks run about once per UPDATE_SPAN, counted down with fixedDeltaTime
-            // rather than deltaTime.
-            _updateSpan -= Time.fixedDeltaTime;
+            // Windowed checks run about once per UPDATE_SPAN.
+            _updateSpan -= Time.deltaTime;
             if (_updateSpan > 0) return;
             _updateSpan = UPDATE_SPAN;
             

@@ -268,7 +268,7 @@ public class PurposeWindow : MonoBehaviour
                     OnClickButton(2);
                 }
             }
-            else if (GameInput.IsKeyOnDown(GameInput.INPUT_KEY_ID.INPUT_KEY_LEFT) || GameInput.IsKeyOnDown(GameInput.INPUT_KEY_ID.INPUT_KEY_RIGHT))
+            else if (m_buttonNum == 2 && (GameInput.IsKeyOnDown(GameInput.INPUT_KEY_ID.INPUT_KEY_LEFT) || GameInput.IsKeyOnDown(GameInput.INPUT_KEY_ID.INPUT_KEY_RIGHT)))
             {
                 // Left and right both just flip between the two buttons.
                 if (m_select == 0)

@@ -123,7 +123,7 @@ public class QuestOne : MonoBehaviour
             QuestData data = GlobalFileData.GetQuestData(id);
             m_dayNum.SetNumber(day);
             m_moneyNum.SetNumber(data.sell);
-            m_data = GlobalFileData.GetAlchemyData(data.id);
+            m_data = GlobalFileData.GetAlchemyData(data.alchemyItemId);
             m_manager.AlchemyIconLoadStart(m_data.id);
             // Icons stay hidden until their sprites finish loading; Update polls each frame and
             // shows each icon once its sprite is ready.

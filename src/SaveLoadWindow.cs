@@ -274,13 +274,13 @@ public class SaveLoadWindow : MonoBehaviour{
         {
 		    if( m_select >= 0)
 		    {
-			    // Down moves through slots 0 to 2 and then to the back button, even when back is
+			    // Down moves through slots 0 to 2 and then to the back button, unless back is
 			    // disabled.
 			    if( m_select < 2)
 			    {
                     OnClick(m_select + 1);
                 }
-			    else
+			    else if (!m_backNG)
 			    {
                     OnClick(-1);
                 }

@@ -26,6 +26,8 @@ public class DayTests
 		Assert.Equal(new[] { 1, 0, 1 }, new int[] { GlobalData.GetDay(), GlobalData.GetStamina(), GlobalData.GetContribution() });
 		Assert.Equal(new[] { 0, 2 }, GlobalData.GetQuest()[..2]);
 		Assert.Equal(2, Player.Number("Workshop/Quests/Quest1/Data/Day"));
+		Player.Do("LEFT", "wait 60");
+		Assert.Equal(GlobalData.GetStringData("ST_QUEST_FAIL"), Player.Shown("Main/Window/Panel/Message"));
 		Player.Do("A", "wait 60");
 		Assert.Equal(2, Player.Number("Workshop/Day/Number"));
 		Assert.Null(Player.Shown("Main/Window/Panel/Message"));

@@ -214,12 +214,12 @@ public class ItemTests
 	}
 
 	[Fact]
-	public void TheHiddenFoundInBoxButtonOfAnExpItemLeavesKeysActing()
+	public void LeftOnAnExpItemKeepsTheCursorOffItsHiddenFoundInBoxButtonSoAGoesBack()
 	{
 		Workshop(0, 2001, 0);
-		Open("START", "wait 30", "LEFT", "A", "wait 60");
+		Open("START", "wait 30");
 		int from = EngineLoop.Reported.Count;
-		Player.Do("B", "B", "wait 60");
+		Player.Do("LEFT", "A", "wait 60");
 		Assert.False(EngineLoop.FindPath("Workshop/ItemLibrary").activeSelf);
 		Assert.Contains("[sound] GLOBAL_SE_CANCEL_NO", EngineLoop.Reported.GetRange(from, EngineLoop.Reported.Count - from));
 		Player.Do("START", "wait 30");
