@@ -373,7 +373,7 @@ public static class GameMainSceneBuilder
 		item.m_appearanceBtn = Kit.Button("Appearance", item.transform, item.OnAppearanceBtn);
 		item.m_btnText = Kit.Text("Label", item.m_appearanceBtn.transform);
 		item.m_backBtn = Kit.Button("Back", item.transform, item.OnBackBtn);
-		// Its own mask: a press on its hidden "Found in box" button (exp and coin items) never ends, and the scene's mask would stop every key.
+		// Its own mask, a hidden object inside the window as a scene file holds it; the scene's mask stays the recipe window's.
 		item.m_touchMask = Kit.Obj("TouchMask", item.transform, false);
 		var box = Kit.Add<ItemBoxLibraryWindow>("ItemBoxLibrary", root, false);
 		box.m_drawParent = new GameObject[5];
