@@ -13,25 +13,25 @@ public class ItemInfoMini : MonoBehaviour
 		{
 			this.m_changeTextUse[i].text = GlobalData.GetStringData("ST_USE");
 		}
-		for (int j = 0; j < this.m_changeTextMerge.Length; j++)
+		for (int i = 0; i < this.m_changeTextMerge.Length; i++)
 		{
-			this.m_changeTextMerge[j].text = GlobalData.GetStringData("ST_MERGE");
+			this.m_changeTextMerge[i].text = GlobalData.GetStringData("ST_MERGE");
 		}
-		for (int k = 0; k < this.m_changeTextDeleteBox.Length; k++)
+		for (int i = 0; i < this.m_changeTextDeleteBox.Length; i++)
 		{
-			this.m_changeTextDeleteBox[k].text = GlobalData.GetStringData("ST_DELETEBOX");
+			this.m_changeTextDeleteBox[i].text = GlobalData.GetStringData("ST_DELETEBOX");
 		}
-		for (int l = 0; l < this.m_changeTextCancel.Length; l++)
+		for (int i = 0; i < this.m_changeTextCancel.Length; i++)
 		{
-			this.m_changeTextCancel[l].text = GlobalData.GetStringData("ST_CANCEL");
+			this.m_changeTextCancel[i].text = GlobalData.GetStringData("ST_CANCEL");
 		}
-		for (int m = 0; m < this.m_changeReturnBack.Length; m++)
+		for (int i = 0; i < this.m_changeReturnBack.Length; i++)
 		{
-			this.m_changeReturnBack[m].text = GlobalData.GetStringData("ST_RETURN_BACK");
+			this.m_changeReturnBack[i].text = GlobalData.GetStringData("ST_RETURN_BACK");
 		}
-		for (int n = 0; n < this.m_changeStorage.Length; n++)
+		for (int i = 0; i < this.m_changeStorage.Length; i++)
 		{
-			this.m_changeStorage[n].text = GlobalData.GetStringData("ST_STORAGE");
+			this.m_changeStorage[i].text = GlobalData.GetStringData("ST_STORAGE");
 		}
 	}
 
@@ -45,26 +45,22 @@ public class ItemInfoMini : MonoBehaviour
 		// Normal and exp groups both keep the merge button at child 1. It is skipped while that
 		// button is NG, which SetDraw sets when the item has no next level or fewer than two
 		// copies.
-		bool flag = this.m_buttonParent == this.m_normalButtonParent || this.m_buttonParent == this.m_expButtonParent;
-		if (flag)
+		if (this.m_buttonParent == this.m_normalButtonParent || this.m_buttonParent == this.m_expButtonParent)
 		{
-			bool flag2 = !this.m_buttonParent.transform.GetChild(1).GetComponent<ButtonSelecAnim>().IsNg();
-			if (flag2)
+			if (!this.m_buttonParent.transform.GetChild(1).GetComponent<ButtonSelecAnim>().IsNg())
 			{
 				this.OnMergeBtn(1);
 			}
 		}
 		else
 		{
-			bool flag3 = this.m_buttonParent == this.m_boxButtonParent;
-			if (flag3)
+			if (this.m_buttonParent == this.m_boxButtonParent)
 			{
 				this.OnUse(1);
 			}
 			else
 			{
-				bool flag4 = this.m_buttonParent == this.m_returnBackButtonParent;
-				if (flag4)
+				if (this.m_buttonParent == this.m_returnBackButtonParent)
 				{
 					// The return-back group is shared by trash items and AlchemyItem;
 					// OnTrushBoxEnd tells them apart.
@@ -72,8 +68,7 @@ public class ItemInfoMini : MonoBehaviour
 				}
 				else
 				{
-					bool flag5 = this.m_buttonParent == this.m_storageButtonParent;
-					if (flag5)
+					if (this.m_buttonParent == this.m_storageButtonParent)
 					{
 						this.OnStorageWindow(0);
 					}
@@ -84,8 +79,7 @@ public class ItemInfoMini : MonoBehaviour
 
 	public void InputX()
 	{
-		bool flag = this.m_buttonParent == this.m_normalButtonParent || this.m_buttonParent == this.m_boxButtonParent;
-		if (flag)
+		if (this.m_buttonParent == this.m_normalButtonParent || this.m_buttonParent == this.m_boxButtonParent)
 		{
 			this.OnStorage(2);
 		}
@@ -93,8 +87,7 @@ public class ItemInfoMini : MonoBehaviour
 		{
 			// The money check is repeated here because key input bypasses the button's own NG
 			// state only when this condition is false.
-			bool flag2 = this.m_buttonParent == this.m_duplicateButtonParent && this.m_duplicateMoney <= GlobalData.GetMoney();
-			if (flag2)
+			if (this.m_buttonParent == this.m_duplicateButtonParent && this.m_duplicateMoney <= GlobalData.GetMoney())
 			{
 				this.OnDuplication(1);
 			}
@@ -103,22 +96,19 @@ public class ItemInfoMini : MonoBehaviour
 
 	public void InputY()
 	{
-		bool flag = this.m_buttonParent == this.m_normalButtonParent || this.m_buttonParent == this.m_boxButtonParent;
-		if (flag)
+		if (this.m_buttonParent == this.m_normalButtonParent || this.m_buttonParent == this.m_boxButtonParent)
 		{
 			this.OnTrush(0);
 		}
 		else
 		{
-			bool flag2 = this.m_buttonParent == this.m_expButtonParent;
-			if (flag2)
+			if (this.m_buttonParent == this.m_expButtonParent)
 			{
 				this.OnUse(0);
 			}
 			else
 			{
-				bool flag3 = this.m_buttonParent == this.m_duplicateButtonParent;
-				if (flag3)
+				if (this.m_buttonParent == this.m_duplicateButtonParent)
 				{
 					this.OnSkip(0);
 				}
@@ -128,8 +118,7 @@ public class ItemInfoMini : MonoBehaviour
 
 	public void InputZR()
 	{
-		bool flag = this.m_buttonParent == this.m_normalButtonParent;
-		if (flag)
+		if (this.m_buttonParent == this.m_normalButtonParent)
 		{
 			this.OnAlchemy(3);
 		}
@@ -148,8 +137,7 @@ public class ItemInfoMini : MonoBehaviour
 		// Exp is hidden up front, because only the exp branch turns it back on and a previous
 		// item's value would otherwise remain visible.
 		this.m_expObject.SetActive(false);
-		bool flag = itemObject is StorageItemObject;
-		if (flag)
+		if (itemObject is StorageItemObject)
 		{
 			this.m_data.SetActive(false);
 			this.m_returnBackButtonParent.SetActive(false);
@@ -158,8 +146,7 @@ public class ItemInfoMini : MonoBehaviour
 		}
 		else
 		{
-			bool flag2 = itemObject is TrushItemObject;
-			if (flag2)
+			if (itemObject is TrushItemObject)
 			{
 				this.m_data.SetActive(false);
 				this.m_returnBackButtonParent.SetActive(true);
@@ -167,8 +154,7 @@ public class ItemInfoMini : MonoBehaviour
 				this.m_buttonParent = this.m_returnBackButtonParent;
 				// An empty trash slot still shows its button, but marked NG so ButtonAnim ignores
 				// it.
-				bool flag3 = id <= 0;
-				if (flag3)
+				if (id <= 0)
 				{
 					this.SetButtonNG(0, true);
 				}
@@ -179,8 +165,7 @@ public class ItemInfoMini : MonoBehaviour
 			}
 			else
 			{
-				bool flag4 = id <= 0;
-				if (flag4)
+				if (id <= 0)
 				{
 					this.m_data.SetActive(false);
 					this.m_returnBackButtonParent.SetActive(false);
@@ -193,11 +178,10 @@ public class ItemInfoMini : MonoBehaviour
 					this.m_returnBackButtonParent.SetActive(false);
 					this.m_storageButtonParent.gameObject.SetActive(false);
 					ItemData itemData = GlobalFileData.GetItemData(id);
-					// The kind is formatted as a 4-digit string key, so kind 5 looks up
-					// "ST_ITEMKIND0005" if the helper zero-pads as its arguments suggest.
+					// The kind is formatted as a zero-padded 4-digit string key, so kind 5 looks up
+					// "ST_ITEMKIND0005".
 					this.m_typeText.text = GlobalData.GetStringData("ST_ITEMKIND" + AliMain.AliNumberString(itemData.kind, 4, 10));
-					bool flag5 = itemData.sell <= 0;
-					if (flag5)
+					if (itemData.sell <= 0)
 					{
 						this.m_sellObject.SetActive(false);
 					}
@@ -211,14 +195,12 @@ public class ItemInfoMini : MonoBehaviour
 					this.m_itemImage.gameObject.SetActive(false);
 					this.m_manager.IconLoadStart(id);
 					this.m_duplicateItemImage.gameObject.SetActive(false);
-					bool flag6 = id == 3000;
-					if (flag6)
+					if (id == 3000)
 					{
 						this.m_manager.IconLoadStart(num);
 					}
 					this.SpriteCheck();
-					bool flag7 = itemData.lv > 0;
-					if (flag7)
+					if (itemData.lv > 0)
 					{
 						this.m_lvNum.SetNumber(itemData.lv);
 						this.m_lvNum.gameObject.SetActive(true);
@@ -229,8 +211,7 @@ public class ItemInfoMini : MonoBehaviour
 					}
 					// A null itemObject means display only. No buttons are shown, and info is
 					// shown only below the duplicate band.
-					bool flag8 = itemObject == null;
-					if (flag8)
+					if (itemObject == null)
 					{
 						this.m_normalButtonParent.SetActive(false);
 						this.m_boxButtonParent.SetActive(false);
@@ -241,8 +222,7 @@ public class ItemInfoMini : MonoBehaviour
 					}
 					else
 					{
-						bool flag9 = itemObject is AlchemyItem;
-						if (flag9)
+						if (itemObject is AlchemyItem)
 						{
 							this.m_normalButtonParent.SetActive(false);
 							this.m_boxButtonParent.SetActive(false);
@@ -250,8 +230,7 @@ public class ItemInfoMini : MonoBehaviour
 							this.m_duplicateButtonParent.SetActive(false);
 							this.m_returnBackButtonParent.SetActive(true);
 							this.m_buttonParent = this.m_returnBackButtonParent;
-							bool flag10 = id <= 0;
-							if (flag10)
+							if (id <= 0)
 							{
 								this.SetButtonNG(0, true);
 							}
@@ -263,8 +242,7 @@ public class ItemInfoMini : MonoBehaviour
 						}
 						else
 						{
-							bool flag11 = id < 1000;
-							if (flag11)
+							if (id < 1000)
 							{
 								this.m_normalButtonParent.SetActive(true);
 								this.m_boxButtonParent.SetActive(false);
@@ -273,8 +251,7 @@ public class ItemInfoMini : MonoBehaviour
 								this.m_buttonParent = this.m_normalButtonParent;
 								// Merging needs a next level and at least two of this id on the
 								// board. For example, one copy leaves the merge button NG.
-								bool flag12 = itemData.next != 0 && this.m_manager.GetItemIdCount(id) >= 2;
-								if (flag12)
+								if (itemData.next != 0 && this.m_manager.GetItemIdCount(id) >= 2)
 								{
 									this.SetButtonNG(1, false);
 								}
@@ -286,8 +263,7 @@ public class ItemInfoMini : MonoBehaviour
 							}
 							else
 							{
-								bool flag13 = id < 2000;
-								if (flag13)
+								if (id < 2000)
 								{
 									this.m_normalButtonParent.SetActive(false);
 									this.m_boxButtonParent.SetActive(true);
@@ -298,8 +274,7 @@ public class ItemInfoMini : MonoBehaviour
 								}
 								else
 								{
-									bool flag14 = id < 3000;
-									if (flag14)
+									if (id < 3000)
 									{
 										this.m_normalButtonParent.SetActive(false);
 										this.m_boxButtonParent.SetActive(false);
@@ -309,8 +284,7 @@ public class ItemInfoMini : MonoBehaviour
 										// Money cost takes priority. Experience is shown only when
 										// the use costs nothing.
 										int useMoney = this.m_itemObject.GetUseMoney(id);
-										bool flag15 = useMoney > 0;
-										if (flag15)
+										if (useMoney > 0)
 										{
 											this.m_sellObject.SetActive(true);
 											this.m_sellNum.SetNumber(useMoney);
@@ -318,15 +292,13 @@ public class ItemInfoMini : MonoBehaviour
 										else
 										{
 											int useExp = this.m_itemObject.GetUseExp(id);
-											bool flag16 = useExp > 0;
-											if (flag16)
+											if (useExp > 0)
 											{
 												this.m_expObject.SetActive(true);
 												this.m_expNum.SetNumber(useExp);
 											}
 										}
-										bool flag17 = itemData.next != 0 && this.m_manager.GetItemIdCount(id) >= 2;
-										if (flag17)
+										if (itemData.next != 0 && this.m_manager.GetItemIdCount(id) >= 2)
 										{
 											this.SetButtonNG(1, false);
 										}
@@ -349,8 +321,7 @@ public class ItemInfoMini : MonoBehaviour
 										itemData = GlobalFileData.GetItemData(num);
 										this.m_duplicateMoney = itemData.sell * 10;
 										this.m_duplicateNum.SetNumber(this.m_duplicateMoney);
-										bool flag18 = this.m_duplicateMoney <= GlobalData.GetMoney();
-										if (flag18)
+										if (this.m_duplicateMoney <= GlobalData.GetMoney())
 										{
 											this.SetButtonNG(1, false);
 										}
@@ -378,18 +349,15 @@ public class ItemInfoMini : MonoBehaviour
 	private void SpriteCheck()
 	{
 		Sprite iconSprite = this.m_manager.GetIconSprite(this.m_id);
-		bool flag = iconSprite != null;
-		if (flag)
+		if (iconSprite != null)
 		{
 			this.m_itemImage.sprite = iconSprite;
 			this.m_itemImage.gameObject.SetActive(true);
 		}
-		bool flag2 = this.m_id == 3000;
-		if (flag2)
+		if (this.m_id == 3000)
 		{
 			iconSprite = this.m_manager.GetIconSprite(this.m_num);
-			bool flag3 = iconSprite != null;
-			if (flag3)
+			if (iconSprite != null)
 			{
 				this.m_duplicateItemImage.sprite = iconSprite;
 				this.m_duplicateItemImage.gameObject.SetActive(true);
@@ -399,8 +367,7 @@ public class ItemInfoMini : MonoBehaviour
 
 	private void Update()
 	{
-		bool flag = this.m_id > 0;
-		if (flag)
+		if (this.m_id > 0)
 		{
 			this.SpriteCheck();
 		}
@@ -411,8 +378,7 @@ public class ItemInfoMini : MonoBehaviour
 	/// </summary>
 	public void SetButtonNG(int no, bool ng)
 	{
-		bool flag = this.m_buttonParent != null;
-		if (flag)
+		if (this.m_buttonParent != null)
 		{
 			this.m_buttonParent.transform.GetChild(no).GetComponent<ButtonSelecAnim>().SetNG(ng);
 		}
@@ -422,7 +388,7 @@ public class ItemInfoMini : MonoBehaviour
 	{
 		// Merge and use play their press animation at double speed.
 		this.m_buttonParent.transform.GetChild(no).GetComponent<ButtonSelecAnim>().m_anim.speed = 2f;
-		this.ButtonAnim(no, new ButtonSelecAnim.OnAnimEndFunc(this.OnMergeBtnEnd));
+		this.ButtonAnim(no, this.OnMergeBtnEnd);
 	}
 
 	public void OnMergeBtnEnd()
@@ -432,7 +398,7 @@ public class ItemInfoMini : MonoBehaviour
 
 	public void OnAlchemy(int no)
 	{
-		this.ButtonAnim(no, new ButtonSelecAnim.OnAnimEndFunc(this.OnAlchemyEnd));
+		this.ButtonAnim(no, this.OnAlchemyEnd);
 	}
 
 	public void OnAlchemyEnd()
@@ -442,7 +408,7 @@ public class ItemInfoMini : MonoBehaviour
 
 	public void OnTrush(int no)
 	{
-		this.ButtonAnim(no, new ButtonSelecAnim.OnAnimEndFunc(this.OnTrushEnd));
+		this.ButtonAnim(no, this.OnTrushEnd);
 	}
 
 	public void OnTrushEnd()
@@ -452,7 +418,7 @@ public class ItemInfoMini : MonoBehaviour
 
 	public void OnStorage(int no)
 	{
-		this.ButtonAnim(no, new ButtonSelecAnim.OnAnimEndFunc(OnStorageEnd));
+		this.ButtonAnim(no, OnStorageEnd);
 	}
 
 	public void OnStorageEnd()
@@ -463,7 +429,7 @@ public class ItemInfoMini : MonoBehaviour
 	public void OnUse(int no)
 	{
 		this.m_buttonParent.transform.GetChild(no).GetComponent<ButtonSelecAnim>().m_anim.speed = 2f;
-		this.ButtonAnim(no, new ButtonSelecAnim.OnAnimEndFunc(this.OnUseEnd));
+		this.ButtonAnim(no, this.OnUseEnd);
 	}
 
 	public void OnUseEnd()
@@ -473,7 +439,7 @@ public class ItemInfoMini : MonoBehaviour
 
 	public void OnSkip(int no)
 	{
-		this.ButtonAnim(no, new ButtonSelecAnim.OnAnimEndFunc(this.OnSkipEnd));
+		this.ButtonAnim(no, this.OnSkipEnd);
 	}
 
 	public void OnSkipEnd()
@@ -483,7 +449,7 @@ public class ItemInfoMini : MonoBehaviour
 
 	public void OnDuplication(int no)
 	{
-		this.ButtonAnim(no, new ButtonSelecAnim.OnAnimEndFunc(this.OnDuplicationEnd));
+		this.ButtonAnim(no, this.OnDuplicationEnd);
 	}
 
 	public void OnDuplicationEnd()
@@ -494,27 +460,25 @@ public class ItemInfoMini : MonoBehaviour
 	public void OnStorageWindow(int no)
 	{
 		// The manager's method is used directly as the end callback.
-		this.ButtonAnim(no, new ButtonSelecAnim.OnAnimEndFunc(this.m_manager.ClickStorageItemObject));
+		this.ButtonAnim(no, this.m_manager.ClickStorageItemObject);
 	}
 
 	public void OnTrushBox(int no)
 	{
-		this.ButtonAnim(no, new ButtonSelecAnim.OnAnimEndFunc(this.OnTrushBoxEnd));
+		this.ButtonAnim(no, this.OnTrushBoxEnd);
 	}
 
 	public void OnTrushBoxEnd()
 	{
 		TrushItemObject trushItemObject = this.m_itemObject as TrushItemObject;
-		bool flag = trushItemObject != null;
-		if (flag)
+		if (trushItemObject != null)
 		{
 			trushItemObject.OnPointerClick();
 		}
 		else
 		{
 			AlchemyItem alchemyItem = this.m_itemObject as AlchemyItem;
-			bool flag2 = alchemyItem != null;
-			if (flag2)
+			if (alchemyItem != null)
 			{
 				alchemyItem.OnPointerClick();
 			}
@@ -528,16 +492,14 @@ public class ItemInfoMini : MonoBehaviour
 	/// </summary>
 	private bool ButtonAnim(int no, ButtonSelecAnim.OnAnimEndFunc func = null)
 	{
-		bool flag = this.m_buttonParent != null;
-		if (flag)
+		if (this.m_buttonParent != null)
 		{
-			ButtonSelecAnim component = this.m_buttonParent.transform.GetChild(no).GetComponent<ButtonSelecAnim>();
-			bool flag2 = !component.IsNg();
-			if (flag2)
+			ButtonSelecAnim button = this.m_buttonParent.transform.GetChild(no).GetComponent<ButtonSelecAnim>();
+			if (!button.IsNg())
 			{
 				this.m_endFunc = func;
 				this.m_scene.SetTouchMask(true);
-				component.StartOnAnim(new ButtonSelecAnim.OnAnimEndFunc(this.OnPushAnimEnd));
+				button.StartOnAnim(this.OnPushAnimEnd);
 				return true;
 			}
 		}
@@ -549,8 +511,7 @@ public class ItemInfoMini : MonoBehaviour
 		// The mask is lifted before the callback, so the callback may open new UI that needs
 		// touch.
 		this.m_scene.SetTouchMask(false);
-		bool flag = this.m_endFunc != null;
-		if (flag)
+		if (this.m_endFunc != null)
 		{
 			this.m_endFunc();
 		}
@@ -559,24 +520,21 @@ public class ItemInfoMini : MonoBehaviour
 	public void OnInfoBtn()
 	{
 		// Box ids open the box library. Ids of 3000 and above do nothing.
-		bool flag = this.m_id < 1000;
-		if (flag)
+		if (this.m_id < 1000)
 		{
 			StaticSE.KetteiSePlay();
 			this.m_scene.StartItemLibraryWindow(this.m_id);
 		}
 		else
 		{
-			bool flag2 = this.m_id < 2000;
-			if (flag2)
+			if (this.m_id < 2000)
 			{
 				StaticSE.KetteiSePlay();
 				this.m_scene.StartItemBoxLibraryWindow(this.m_id);
 			}
 			else
 			{
-				bool flag3 = this.m_id < 3000;
-				if (flag3)
+				if (this.m_id < 3000)
 				{
 					StaticSE.KetteiSePlay();
 					this.m_scene.StartItemLibraryWindow(this.m_id);

@@ -16,8 +16,7 @@ public class ItemLibraryWindow : MonoBehaviour
 		this.m_num = num;
 		this.m_itemData = GlobalFileData.GetItemData(this.m_id);
 		this.m_kindText.text = GlobalData.GetStringData("ST_ITEMKIND" + AliMain.AliNumberString(this.m_itemData.kind, 4, 10));
-		bool flag = this.m_itemData.lv > 0;
-		if (flag)
+		if (this.m_itemData.lv > 0)
 		{
 			this.m_lvNum.SetNumber(this.m_itemData.lv);
 			this.m_lvNum.gameObject.SetActive(true);
@@ -30,8 +29,7 @@ public class ItemLibraryWindow : MonoBehaviour
 		// Each LoadStart is matched by polling GetSprite in Update.
 		this.m_manager.LoadStart(this.m_id);
 		this.m_duplicateItemImage.gameObject.SetActive(false);
-		bool flag2 = this.m_id == 3000;
-		if (flag2)
+		if (this.m_id == 3000)
 		{
 			this.m_manager.LoadStart(this.m_num);
 		}
@@ -42,8 +40,7 @@ public class ItemLibraryWindow : MonoBehaviour
 		}
 		// Kind 100 shows only the appearance-position button, with no level list. Kind 220 shows
 		// neither. Kinds below 100 list levels and can open the box library.
-		bool flag3 = this.m_itemData.kind == 100;
-		if (flag3)
+		if (this.m_itemData.kind == 100)
 		{
 			this.m_itemParent.gameObject.SetActive(false);
 			this.m_appearanceBtn.gameObject.SetActive(true);
@@ -51,8 +48,7 @@ public class ItemLibraryWindow : MonoBehaviour
 		}
 		else
 		{
-			bool flag4 = this.m_itemData.kind == 220;
-			if (flag4)
+			if (this.m_itemData.kind == 220)
 			{
 				this.m_itemParent.gameObject.SetActive(false);
 				this.m_appearanceBtn.gameObject.SetActive(false);
@@ -60,8 +56,7 @@ public class ItemLibraryWindow : MonoBehaviour
 			else
 			{
 				this.m_itemParent.gameObject.SetActive(true);
-				bool flag5 = this.m_itemData.kind < 100;
-				if (flag5)
+				if (this.m_itemData.kind < 100)
 				{
 					this.m_appearanceBtn.gameObject.SetActive(true);
 					this.m_btnText.text = GlobalData.GetStringData("ST_APPEARANCE_BOX");
@@ -73,8 +68,7 @@ public class ItemLibraryWindow : MonoBehaviour
 				ItemData[] itemDatas = GlobalFileData.GetItemDatas();
 				for (int j = 0; j < itemDatas.Length; j++)
 				{
-					bool flag6 = itemDatas[j].kind == this.m_itemData.kind;
-					if (flag6)
+					if (itemDatas[j].kind == this.m_itemData.kind)
 					{
 						// Assumes lv is in 1..16 for every item of this kind; otherwise the index
 						// falls outside the 16 slots. Duplicate levels keep the last id found.
@@ -83,8 +77,7 @@ public class ItemLibraryWindow : MonoBehaviour
 				}
 				for (int k = 0; k < this.m_itemId.Length; k++)
 				{
-					bool flag7 = this.m_itemId[k] > 0;
-					if (flag7)
+					if (this.m_itemId[k] > 0)
 					{
 						this.m_itemParent.GetChild(k).gameObject.SetActive(true);
 						this.m_itemParent.GetChild(k).GetChild(1).GetComponent<Image>().gameObject.SetActive(false);
@@ -99,8 +92,7 @@ public class ItemLibraryWindow : MonoBehaviour
 		}
 		// The default selection is the appearance button when it is visible, otherwise back.
 		// m_select is 0 for appearance and 1 for back.
-		bool activeSelf = this.m_appearanceBtn.gameObject.activeSelf;
-		if (activeSelf)
+		if (this.m_appearanceBtn.gameObject.activeSelf)
 		{
 			this.m_select = 0;
 			this.m_appearanceBtn.SetSelect(true);
@@ -125,54 +117,45 @@ public class ItemLibraryWindow : MonoBehaviour
 	/// </summary>
 	private void Update()
 	{
-		bool flag = this.m_id > 0;
-		if (flag)
+		if (this.m_id > 0)
 		{
-			bool flag2 = !this.m_itemImg.gameObject.activeSelf;
-			if (flag2)
+			if (!this.m_itemImg.gameObject.activeSelf)
 			{
 				Sprite sprite = this.m_manager.GetSprite(this.m_id);
-				bool flag3 = sprite != null;
-				if (flag3)
+				if (sprite != null)
 				{
 					this.m_itemImg.sprite = sprite;
 					this.m_itemImg.gameObject.SetActive(true);
 				}
 			}
-			bool flag4 = this.m_id == 3000 && !this.m_duplicateItemImage.gameObject.activeSelf;
-			if (flag4)
+			if (this.m_id == 3000 && !this.m_duplicateItemImage.gameObject.activeSelf)
 			{
-				Sprite sprite2 = this.m_manager.GetSprite(this.m_num);
-				bool flag5 = sprite2 != null;
-				if (flag5)
+				Sprite duplicateSprite = this.m_manager.GetSprite(this.m_num);
+				if (duplicateSprite != null)
 				{
-					this.m_duplicateItemImage.sprite = sprite2;
+					this.m_duplicateItemImage.sprite = duplicateSprite;
 					this.m_duplicateItemImage.gameObject.SetActive(true);
 				}
 			}
 		}
 		for (int i = 0; i < this.m_itemId.Length; i++)
 		{
-			bool flag6 = this.m_itemId[i] > 0;
-			if (flag6)
+			if (this.m_itemId[i] > 0)
 			{
-				Image component = this.m_itemParent.GetChild(i).GetChild(1).GetComponent<Image>();
-				bool flag7 = !component.gameObject.activeSelf;
-				if (flag7)
+				Image lvImage = this.m_itemParent.GetChild(i).GetChild(1).GetComponent<Image>();
+				if (!lvImage.gameObject.activeSelf)
 				{
-					Sprite sprite3 = this.m_manager.GetSprite(this.m_itemId[i]);
-					bool flag8 = sprite3 != null;
-					if (flag8)
+					Sprite lvSprite = this.m_manager.GetSprite(this.m_itemId[i]);
+					if (lvSprite != null)
 					{
-						component.sprite = sprite3;
-						component.gameObject.SetActive(true);
+						lvImage.sprite = lvSprite;
+						lvImage.gameObject.SetActive(true);
 					}
 				}
 			}
 		}
 		// Returns to this window's input once the box library has closed by itself.
-		bool flag9 = this.m_phase == 1 && !this.m_itemBoxLibraryWindow.IsActive();
-		if (flag9)
+		if (this.m_phase == 1 && !this.m_itemBoxLibraryWindow.IsActive())
 		{
 			this.m_phase = 0;
 		}
@@ -182,12 +165,11 @@ public class ItemLibraryWindow : MonoBehaviour
 	{
 		// The first press only moves the selection. A press on the already selected button
 		// activates it.
-		bool flag = this.m_select == 0;
-		if (flag)
+		if (this.m_select == 0)
 		{
 			StaticSE.KetteiSePlay();
 			this.m_touchMask.SetActive(true);
-			this.m_appearanceBtn.StartOnAnim(new ButtonSelecAnim.OnAnimEndFunc(this.OnAppearanceEnd));
+			this.m_appearanceBtn.StartOnAnim(this.OnAppearanceEnd);
 		}
 		else
 		{
@@ -200,12 +182,11 @@ public class ItemLibraryWindow : MonoBehaviour
 
 	public void OnBackBtn()
 	{
-		bool flag = this.m_select == 1;
-		if (flag)
+		if (this.m_select == 1)
 		{
 			StaticSE.CancelSePlay();
 			this.m_touchMask.SetActive(true);
-			this.m_backBtn.StartOnAnim(new ButtonSelecAnim.OnAnimEndFunc(this.OnEnd));
+			this.m_backBtn.StartOnAnim(this.OnEnd);
 		}
 		else
 		{
@@ -220,11 +201,9 @@ public class ItemLibraryWindow : MonoBehaviour
 	{
 		this.m_touchMask.SetActive(false);
 		// Kind 100 ends here without opening anything further.
-		bool flag = this.m_itemData.kind == 100;
-		if (!flag)
+		if (this.m_itemData.kind != 100)
 		{
-			bool flag2 = this.m_itemData.kind < 100;
-			if (flag2)
+			if (this.m_itemData.kind < 100)
 			{
 				this.m_itemBoxLibraryWindow.StartItemBoxListDrawFromItemKind(this.m_itemData.kind);
 				this.m_phase = 1;
@@ -245,26 +224,21 @@ public class ItemLibraryWindow : MonoBehaviour
 	/// </summary>
 	public void KeyInput()
 	{
-		bool flag = !this.IsActive();
-		if (!flag)
+		if (this.IsActive())
 		{
-			bool flag2 = this.m_phase == 1;
-			if (flag2)
+			if (this.m_phase == 1)
 			{
 				this.m_itemBoxLibraryWindow.KeyInput();
-				bool flag3 = !this.m_itemBoxLibraryWindow.IsActive();
-				if (flag3)
+				if (!this.m_itemBoxLibraryWindow.IsActive())
 				{
 					this.m_phase = 0;
 				}
 			}
 			else
 			{
-				bool flag4 = GameInput.IsKeyDown(GameInput.INPUT_KEY_ID.INPUT_KEY_A);
-				if (flag4)
+				if (GameInput.IsKeyDown(GameInput.INPUT_KEY_ID.INPUT_KEY_A))
 				{
-					bool flag5 = this.m_select == 0;
-					if (flag5)
+					if (this.m_select == 0)
 					{
 						this.OnAppearanceBtn();
 					}
@@ -275,11 +249,9 @@ public class ItemLibraryWindow : MonoBehaviour
 				}
 				else
 				{
-					bool flag6 = GameInput.IsKeyDown(GameInput.INPUT_KEY_ID.INPUT_KEY_B);
-					if (flag6)
+					if (GameInput.IsKeyDown(GameInput.INPUT_KEY_ID.INPUT_KEY_B))
 					{
-						bool flag7 = this.m_select == 0;
-						if (flag7)
+						if (this.m_select == 0)
 						{
 							this.m_select = 1;
 							this.m_appearanceBtn.SetSelect(false);
@@ -289,22 +261,18 @@ public class ItemLibraryWindow : MonoBehaviour
 					}
 					else
 					{
-						bool flag8 = GameInput.IsKeyOnDown(GameInput.INPUT_KEY_ID.INPUT_KEY_LEFT);
-						if (flag8)
+						if (GameInput.IsKeyOnDown(GameInput.INPUT_KEY_ID.INPUT_KEY_LEFT))
 						{
-							bool flag9 = this.m_select == 1 && this.m_appearanceBtn.gameObject.activeSelf;
-							if (flag9)
+							if (this.m_select == 1 && this.m_appearanceBtn.gameObject.activeSelf)
 							{
 								this.OnAppearanceBtn();
 							}
 						}
 						else
 						{
-							bool flag10 = GameInput.IsKeyOnDown(GameInput.INPUT_KEY_ID.INPUT_KEY_RIGHT);
-							if (flag10)
+							if (GameInput.IsKeyOnDown(GameInput.INPUT_KEY_ID.INPUT_KEY_RIGHT))
 							{
-								bool flag11 = this.m_select == 0;
-								if (flag11)
+								if (this.m_select == 0)
 								{
 									this.OnBackBtn();
 								}
