@@ -1717,7 +1717,7 @@ public class AliScript : MonoBehaviour
                 AliScriptBwoi d = (AliScriptBwoi)m_scriptData[no];
 
                 // 1秒
-                float ti = d.time / (float)1000;
+                float ti = d.time / 1000.0f;
 
                 if (m_bwoiNode != null)
                 {

@@ -38,15 +38,15 @@ public static class GameInput
 
     public static string GetKeyboardChara(Key c)
     {
-        if ((int)Key.A <= (int)c && (int)c <= (int)Key.Z)
+        if (Key.A <= c && c <= Key.Z)
         {
             return ((char)('A' + ((int)c - (int)Key.A))).ToString();
         }
-        if ((int)Key.Numpad0 <= (int)c && (int)c <= (int)Key.Numpad9)
+        if (Key.Numpad0 <= c && c <= Key.Numpad9)
         {
-            return ("Num" + ((char)('0' + ((int)c - (int)Key.Numpad0)))).ToString();
+            return "Num" + (char)('0' + ((int)c - (int)Key.Numpad0));
         }
-        if ((int)Key.Digit1 <= (int)c && (int)c <= (int)Key.Digit0)
+        if (Key.Digit1 <= c && c <= Key.Digit0)
         {
             if (c == Key.Digit0)
             {
@@ -400,21 +400,21 @@ public static class GameInput
         // arrows, then the numpad; the first key found wins.
         for (Key i = Key.A; i <= Key.Digit0; i++)
         {
-            if (Keyboard.current[(UnityEngine.InputSystem.Key)i].isPressed == true)
+            if (Keyboard.current[i].isPressed == true)
             { 
                 return i;
             }
         }
         for (Key i = Key.LeftArrow; i <= Key.DownArrow; i++)
         {
-            if (Keyboard.current[(UnityEngine.InputSystem.Key)i].isPressed == true)
+            if (Keyboard.current[i].isPressed == true)
             {
                 return i;
             }
         }
         for (Key i = Key.Numpad0; i <= Key.Numpad9; i++)
         {
-            if (Keyboard.current[(UnityEngine.InputSystem.Key)i].isPressed == true)
+            if (Keyboard.current[i].isPressed == true)
             {
                 return i;
             }

@@ -223,8 +223,8 @@ public class KeyConfig : MonoBehaviour
                     byte[] saveData = GlobalData.GetSaveKeyboard();
                     // The previous key for this slot is kept so that any other slot already using
                     // the new key gets it instead, a swap that keeps bindings unique.
-                    byte old = saveData[(int)noNum];
-                    saveData[(int)noNum] = (byte)no;
+                    byte old = saveData[noNum];
+                    saveData[noNum] = (byte)no;
                     //重複してたら拭っきゃない
                     for (int i = 0; i < saveData.Length; i++)
                     {
@@ -234,9 +234,9 @@ public class KeyConfig : MonoBehaviour
                         }
                         // The check runs over the whole save array, not just the shown rows, so
                         // hidden slots can also be swapped.
-                        if (saveData[(int)i] == saveData[(int)noNum])
+                        if (saveData[i] == saveData[noNum])
                         {
-                            saveData[(int)i] = old;
+                            saveData[i] = old;
                         }
                     }
                     //アイコン変更
@@ -278,8 +278,8 @@ public class KeyConfig : MonoBehaviour
                 {
                     //パッドの決定
                     byte[] saveData = GlobalData.GetKeyData();
-                    byte old = saveData[(int)noNum];
-                    saveData[(int)noNum] = no;
+                    byte old = saveData[noNum];
+                    saveData[noNum] = no;
                     //重複してたら拭っきゃない
                     for (int i = 0; i < saveData.Length; i++)
                     {
@@ -287,9 +287,9 @@ public class KeyConfig : MonoBehaviour
                         {
                             continue;
                         }
-                        if (saveData[(int)i] == saveData[(int)noNum])
+                        if (saveData[i] == saveData[noNum])
                         {
-                            saveData[(int)i] = old;
+                            saveData[i] = old;
                         }
                     }
                     //アイコン変更

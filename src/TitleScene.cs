@@ -100,8 +100,8 @@ public class TitleScene : ParentScene {
                 // frame.
                 if (flag == 1 ) {
                     // データありなら
-                    StaticSE.SetBGMVolume((float)GlobalData.GetBGM() / 255.0f);
-                    StaticSE.SetSEVolume((float)GlobalData.GetSE() / 255.0f);
+                    StaticSE.SetBGMVolume(GlobalData.GetBGM() / 255.0f);
+                    StaticSE.SetSEVolume(GlobalData.GetSE() / 255.0f);
                     SetLoadingVisible(false);
 
                     BWIn(0.5f);
@@ -109,8 +109,8 @@ public class TitleScene : ParentScene {
                     m_timer = 0;
                 } else if (flag == -1) {
                     // せーぶ
-                    StaticSE.SetBGMVolume((float)GlobalData.GetBGM() / 255.0f);
-                    StaticSE.SetSEVolume((float)GlobalData.GetSE() / 255.0f);
+                    StaticSE.SetBGMVolume(GlobalData.GetBGM() / 255.0f);
+                    StaticSE.SetSEVolume(GlobalData.GetSE() / 255.0f);
                     SetLoadingVisible(false);
                     StaticWindow.StartWindowId("ST_BOOT001");
                     m_phase = PHASE.ERROR_SAVE_WAIT;
