@@ -64,7 +64,7 @@ public class AliScript : MonoBehaviour
     /// is the data given to SetFunction. The return value picks jump, stop or continue, as handled
     /// in ScriptMove.
     /// </summary>
-    public delegate int AliScriptFunc(object setData, object scliptData);
+    public delegate int AliScriptFunc(object scriptData, object setData);
     List<AliScriptFuncData> m_function = new List<AliScriptFuncData>();
     public delegate void AliVoiceFunc(int no);
     AliVoiceFunc m_voiceFunc;

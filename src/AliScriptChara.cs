@@ -63,7 +63,7 @@ public class AliScriptChara : MonoBehaviour
 		}
 
 		// デフォルトの表情
-		SetFace(1);
+		SetFace((int)CHARA_FACE.CHARA_FACE_NORMAL);
 	}
 
 	/// <summary>

@@ -579,7 +579,7 @@ public class GameMainScene : ParentScene
 					m_questDraw.SetClearCheck(m_alchemyDraw);
 					// The cancelled quest row may no longer be drawn, so the cursor moves to the
 					// first left button.
-					SetLDCursor(0);
+					SetLDCursor((int)LDButtonNo.TOWN_BACK);
 				}
 				m_phase = PHASE.WAIT;
 			}
@@ -653,7 +653,7 @@ public class GameMainScene : ParentScene
 					{
 						StaticSE.CursorSePlay();
 						// Left from the library button (10) moves to the storage button (LD 5).
-						SetLDCursor(5);
+						SetLDCursor((int)LDButtonNo.ALCHEMY_STORAGE);
 					}
 				}
 			}
@@ -667,7 +667,7 @@ public class GameMainScene : ParentScene
 				else if ( m_selectRight == 11 )
 				{
 					StaticSE.CursorSePlay();
-					SetLDCursor(4);
+					SetLDCursor((int)LDButtonNo.LIBRARY);
 				}
 			}
 			else if ( GameInput.IsKeyOnDown(GameInput.INPUT_KEY_ID.INPUT_KEY_UP) )
@@ -683,7 +683,7 @@ public class GameMainScene : ParentScene
 				if ( m_selectRight < 3 )
 				{
 					StaticSE.CursorSePlay();
-					SetLDCursor(5);
+					SetLDCursor((int)LDButtonNo.ALCHEMY_STORAGE);
 				}
 			}
 			else if ( GameInput.IsKeyOnDown(GameInput.INPUT_KEY_ID.INPUT_KEY_SELECT) )
@@ -1227,12 +1227,12 @@ public class GameMainScene : ParentScene
 		m_selectTag = SELECT_TAG.LEFT;
 		if ( cursor < 0 )
 		{
-			// Clear buttons start at 9 (QUEST1_CLEAR). For example, slot 1 item 2 gives 0+3+2 = 5.
-			m_slectLeft = (LEFT_SELECT)(9+no);
+			m_slectLeft = LEFT_SELECT.QUEST1_CLEAR+no;
 		}
 		else
 		{
-			m_slectLeft = (LEFT_SELECT)(0+(no*3)+cursor);
+			// For example, slot 1 item 2 gives 3+2 = 5.
+			m_slectLeft = (LEFT_SELECT)(no*3+cursor);
 		}
 		SetCursor(2,no,cursor);
 		ItemInfoMiniReset();
@@ -1251,12 +1251,12 @@ public class GameMainScene : ParentScene
 	/// </summary>
 	public void SetLDCursor(int no)
 	{
-		if ( no == 4 )
+		if ( no == (int)LDButtonNo.LIBRARY )
 		{
 			m_selectRight = 10;
 			m_selectTag = SELECT_TAG.RIGHT;
 		}
-		else if ( no == 5 )
+		else if ( no == (int)LDButtonNo.ALCHEMY_STORAGE )
 		{
 			m_selectRight = 11;
 			m_selectTag = SELECT_TAG.RIGHT;
@@ -1264,7 +1264,7 @@ public class GameMainScene : ParentScene
 		else
 		{
 			m_selectTag = SELECT_TAG.LEFT;
-			m_slectLeft = (LEFT_SELECT)(12+no);
+			m_slectLeft = LEFT_SELECT.SELECT_MAP+no;
 		}
 		SetCursor(4,no,0);
 		ItemInfoMiniReset();
@@ -1504,7 +1504,7 @@ public class GameMainScene : ParentScene
 			GlobalData.SetQuest(qidNo,0);
 			m_questDraw.DrawStart();
 			m_questDraw.SetClearCheck(m_alchemyDraw);
-			SetLDCursor(0);
+			SetLDCursor((int)LDButtonNo.TOWN_BACK);
 			m_phase = PHASE.ALCHEMY_CLEAR;
 			StaticSE.SEPlay(GLOBAL_SE_DEFINE.GLOBAL_SE_QUEST_CLEAR_NO);
 		}

@@ -17,7 +17,7 @@ public class SaveData
     /// Each of the 22 entries is one byte and is written as is. The defaults are set in the
     /// constructor.
     /// </summary>
-    public byte[] keyData = new byte[22];
+    public byte[] keyData = new byte[(int)GameInput.INPUT_KEY_ID.INPUT_KEY_MAX];
 
     /// <summary>
     /// Exactly 22 entries. The count is part of the saved block size, so changing it shifts every

@@ -150,27 +150,27 @@ public class ScriptMove : MonoBehaviour
     }
 
     /// <summary>
-    /// These callbacks return -2; the script may read that as "done, go on", but that depends on
-    /// code outside this file.
+    /// These callbacks return ADV_FUNCTION_RETURN_CONTINUE, so the script goes on to its next
+    /// command.
     /// </summary>
-    public int ScriptStartBGM( object setData, object scliptData )
+    public int ScriptStartBGM( object scriptData, object setData )
     {
-        int[] node = (int[])setData;
+        int[] node = (int[])scriptData;
         m_scene.BGMPlay(node[0]);
 
-        return -2;
+        return (int)AliScript.ALI_SCRIPT_FUNCTION_RETURN.ADV_FUNCTION_RETURN_CONTINUE;
     }
 
-    public int ScriptStopBGM( object setData, object scliptData )
+    public int ScriptStopBGM( object scriptData, object setData )
     {
         m_scene.BGMPlay(-1);
 
-        return -2;
+        return (int)AliScript.ALI_SCRIPT_FUNCTION_RETURN.ADV_FUNCTION_RETURN_CONTINUE;
     }
 
-    public int ScriptStartSe( object setData, object scliptData )
+    public int ScriptStartSe( object scriptData, object setData )
     {
-        int[] node = (int[])setData;
+        int[] node = (int[])scriptData;
         
         // With a second value, the effect is delayed by that many milliseconds, e.g. 1500 gives
         // 1.5 s.
@@ -184,25 +184,25 @@ public class ScriptMove : MonoBehaviour
             m_scene.SEPlay( (GLOBAL_SE_DEFINE)node[0] );
         }
 
-        return -2;
+        return (int)AliScript.ALI_SCRIPT_FUNCTION_RETURN.ADV_FUNCTION_RETURN_CONTINUE;
     }
 
-    public int ScriptSePlay( object setData, object scliptData )
+    public int ScriptSePlay( object scriptData, object setData )
     {
         // Page and confirm sounds are muted while skipping.
         if(m_scriptSkip)
         {
             return 0;
         }
-        int[] node = (int[])setData;
-        if( node[0] == 0 )
+        int[] node = (int[])scriptData;
+        if( node[0] == AliScript.TEXT_SKIP_SE )
         {
             if(node[1]==0)
             {
                 m_scene.SEPlay( GLOBAL_SE_DEFINE.GLOBAL_SE_PAGE_NO );
             }
         }
-        else if( node[0] == 1 )
+        else if( node[0] == AliScript.BUTTON_SELECT_SE )
         {
             m_scene.KetteiSePlay();
         }
@@ -214,11 +214,11 @@ public class ScriptMove : MonoBehaviour
         m_scene.KetteiSePlay();
     }
 
-    public int ScriptAnimFunc( object setData, object scliptData )
+    public int ScriptAnimFunc( object scriptData, object setData )
     {
         // Resets the frame counter that ScriptCheckAnim uses to give the animator time to start.
         m_scriptAnimTime = 0;
-        int[] node = ( int[] )setData;
+        int[] node = ( int[] )scriptData;
         // An out-of-range animator index is ignored and nothing happens.
         if(m_scriptAnim.Length > node[0])
         {
@@ -232,39 +232,40 @@ public class ScriptMove : MonoBehaviour
             }
         }
 
-        return -2;
+        return (int)AliScript.ALI_SCRIPT_FUNCTION_RETURN.ADV_FUNCTION_RETURN_CONTINUE;
     }
 
-    public int ScriptCheckAnim( object setData, object scliptData )
+    public int ScriptCheckAnim( object scriptData, object setData )
     {
-        // Returns -1 for the first six calls, so the triggered state can become current before
-        // normalizedTime is read.
+        // Returns ADV_FUNCTION_RETURN_STOP for the first six calls, so the triggered state can
+        // become current before normalizedTime is read.
         if(m_scriptAnimTime <= 5)
         {
             m_scriptAnimTime++;
-            return -1;
+            return (int)AliScript.ALI_SCRIPT_FUNCTION_RETURN.ADV_FUNCTION_RETURN_STOP;
         }
-        int[] node = ( int[] )setData;
+        int[] node = ( int[] )scriptData;
         if(m_scriptAnim.Length <= node[0])
         {
-            return -2;
+            return (int)AliScript.ALI_SCRIPT_FUNCTION_RETURN.ADV_FUNCTION_RETURN_CONTINUE;
         }
         AnimatorStateInfo currentState = m_scriptAnim[node[0]].GetCurrentAnimatorStateInfo(0);
         // A normalizedTime below 1 means the first loop of the animation has not finished, so the
         // script keeps waiting.
         if (1f > currentState.normalizedTime)
         {
-            return -1;            
+            return (int)AliScript.ALI_SCRIPT_FUNCTION_RETURN.ADV_FUNCTION_RETURN_STOP;
         }
-        return -2;
+        return (int)AliScript.ALI_SCRIPT_FUNCTION_RETURN.ADV_FUNCTION_RETURN_CONTINUE;
     }
 
     /// <summary>
-    /// Returns node[1] when item node[0] is among the synthesis items, otherwise -2.
+    /// Returns node[1] when item node[0] is among the synthesis items, otherwise
+    /// ADV_FUNCTION_RETURN_CONTINUE.
     /// </summary>
-    public int ScriptCheckItem( object setData, object scliptData )
+    public int ScriptCheckItem( object scriptData, object setData )
     {
-        int[] node = (int[])setData;
+        int[] node = (int[])scriptData;
         int itemId = node[0];
 
         int[] allItem = GlobalData.GetSynthesisItemId();
@@ -286,7 +287,7 @@ public class ScriptMove : MonoBehaviour
         }
         else
         {
-            return -2;
+            return (int)AliScript.ALI_SCRIPT_FUNCTION_RETURN.ADV_FUNCTION_RETURN_CONTINUE;
         }
     }
 }
