@@ -162,14 +162,14 @@ public static class GameInput
     }
     static Vector2 m_lstick;
     static Vector2 m_rstick;
-    static bool m_int = false;
-    public static void Initialize(int vibNum)
+    static bool m_initialized = false;
+    public static void Initialize(int platform)
     {
-        if (m_int == true)
+        if (m_initialized == true)
         {
             return;
         }
-        m_int = true;
+        m_initialized = true;
 	}
     public static Vector2 GetLStick()
     { 
@@ -345,30 +345,30 @@ public static class GameInput
                 if (Screen.fullScreen == false)
                 {
                     //解像度の一覧を探索
-                    int min = -1;
+                    int nearest = -1;
                     for (int i = 0; i < Screen.resolutions.Length; i++)
                     {
                         // Only exact 16:9 sizes qualify. Example: 1920*9 = 1080*16.
                         if (Screen.resolutions[i].width * 9 == Screen.resolutions[i].height * 16)
                         {
-                            if (min < 0)
+                            if (nearest < 0)
                             {
-                                min = i;
+                                nearest = i;
                                 continue;
                             }
                             // Keeps the 16:9 entry whose width is closest to the current window
                             // width; a tie keeps the earlier entry.
-                            if (Mathf.Abs(Screen.width - Screen.resolutions[min].width) > Mathf.Abs(Screen.width - Screen.resolutions[i].width))
+                            if (Mathf.Abs(Screen.width - Screen.resolutions[nearest].width) > Mathf.Abs(Screen.width - Screen.resolutions[i].width))
                             {
-                                min = i;
+                                nearest = i;
                                 continue;
                             }
                         }
                     }
                     //解像度の登録
-                    if (min >= 0)
+                    if (nearest >= 0)
                     {
-                        Screen.SetResolution(Screen.resolutions[min].width, Screen.resolutions[min].height, true);
+                        Screen.SetResolution(Screen.resolutions[nearest].width, Screen.resolutions[nearest].height, true);
                     }
                     else
                     {

@@ -851,27 +851,27 @@ public class GameMainScene : ParentScene
 				{
 					if ( m_slectLeft <= LEFT_SELECT.QUEST3_CLEAR )
 					{
-						int num1;
-						int num2;
+						int slot;
+						int item;
 						if ( m_slectLeft <= LEFT_SELECT.QUEST3_ITEM3 )
 						{
 							// Example: QUEST2_ITEM3 = 5 gives slot 5/3 = 1 and item 5%3 = 2. A
 							// clear button gets item -1.
-							num1 = (int)m_slectLeft;
-							num2 = num1 % 3;
-							num1 /= 3;
+							slot = (int)m_slectLeft;
+							item = slot % 3;
+							slot /= 3;
 						}
 						else
 						{
-							num1 = ((int)m_slectLeft) - (int)(LEFT_SELECT.QUEST1_CLEAR);
-							num2 = -1;
+							slot = ((int)m_slectLeft) - (int)(LEFT_SELECT.QUEST1_CLEAR);
+							item = -1;
 						}
 						// Left from item 0 gives -1, which selects the slot's clear button. Left
 						// from a clear button does nothing.
-						if ( num2 >= 0 )
+						if ( item >= 0 )
 						{
 							StaticSE.CursorSePlay();
-							m_questDraw.OnClick(num1,num2-1);
+							m_questDraw.OnClick(slot,item-1);
 						}
 					}
 					else switch ( m_slectLeft )
@@ -896,25 +896,25 @@ public class GameMainScene : ParentScene
 				{
 					if ( m_slectLeft <= LEFT_SELECT.QUEST3_CLEAR )
 					{
-						int num1;
-						int num2;
+						int slot;
+						int item;
 						if ( m_slectLeft <= LEFT_SELECT.QUEST3_ITEM3 )
 						{
-							num1 = (int)m_slectLeft;
-							num2 = num1 % 3;
-							num1 /= 3;
+							slot = (int)m_slectLeft;
+							item = slot % 3;
+							slot /= 3;
 						}
 						else
 						{
-							num1 = ((int)m_slectLeft) - (int)(LEFT_SELECT.QUEST1_CLEAR);
-							num2 = -1;
+							slot = ((int)m_slectLeft) - (int)(LEFT_SELECT.QUEST1_CLEAR);
+							item = -1;
 						}
 						// Right from a clear button goes to item 0. Right from the last item
 						// leaves for the grid.
-						if ( num2 < 2 )
+						if ( item < 2 )
 						{
 							StaticSE.CursorSePlay();
-							m_questDraw.OnClick(num1,num2+1);
+							m_questDraw.OnClick(slot,item+1);
 						}
 						else
 						{
@@ -949,31 +949,31 @@ public class GameMainScene : ParentScene
 						|| m_slectLeft == LEFT_SELECT.SELECT_PRESENT_BOX
 						|| m_slectLeft == LEFT_SELECT.SELECT_MAP
 					) {
-						int num1;
-						int num2;
+						int slot;
+						int item;
 						if ( m_slectLeft <= LEFT_SELECT.QUEST3_ITEM3 )
 						{
-							num1 = (int)m_slectLeft;
-							num2 = num1 % 3;
-							num1 /= 3;
+							slot = (int)m_slectLeft;
+							item = slot % 3;
+							slot /= 3;
 						}
 						else if ( m_slectLeft <= LEFT_SELECT.QUEST3_CLEAR )
 						{
-							num1 = ((int)m_slectLeft) - (int)(LEFT_SELECT.QUEST1_CLEAR);
-							num2 = -1;
+							slot = ((int)m_slectLeft) - (int)(LEFT_SELECT.QUEST1_CLEAR);
+							item = -1;
 						}
 						else
 						{
-							num1 = 3;
-							num2 = 0;
+							slot = 3;
+							item = 0;
 						}
 						// Hidden quest slots are skipped. If none are drawn, the cursor stays put.
-						for ( num1-- ; num1 >= 0 ; num1-- )
+						for ( slot-- ; slot >= 0 ; slot-- )
 						{
-							if ( m_questDraw.IsQuestDraw(num1) )
+							if ( m_questDraw.IsQuestDraw(slot) )
 							{
 								StaticSE.CursorSePlay();
-								m_questDraw.OnClick(num1,num2);
+								m_questDraw.OnClick(slot,item);
 								break;
 							}
 						}
@@ -993,25 +993,25 @@ public class GameMainScene : ParentScene
 				{
 					if ( m_slectLeft <= LEFT_SELECT.QUEST3_CLEAR )
 					{
-						int num1;
-						int num2;
+						int slot;
+						int item;
 						if ( m_slectLeft <= LEFT_SELECT.QUEST3_ITEM3 )
 						{
-							num1 = (int)m_slectLeft;
-							num2 = num1 % 3;
-							num1 /= 3;
+							slot = (int)m_slectLeft;
+							item = slot % 3;
+							slot /= 3;
 						}
 						else
 						{
-							num1 = ((int)m_slectLeft) - (int)(LEFT_SELECT.QUEST1_CLEAR);
-							num2 = -1;
+							slot = ((int)m_slectLeft) - (int)(LEFT_SELECT.QUEST1_CLEAR);
+							item = -1;
 						}
-						for ( num1++ ; num1 < 3 ; num1++ )
+						for ( slot++ ; slot < 3 ; slot++ )
 						{
-							if ( m_questDraw.IsQuestDraw(num1) )
+							if ( m_questDraw.IsQuestDraw(slot) )
 							{
 								StaticSE.CursorSePlay();
-								m_questDraw.OnClick(num1,num2);
+								m_questDraw.OnClick(slot,item);
 								return;
 							}
 						}
@@ -1137,10 +1137,10 @@ public class GameMainScene : ParentScene
 		{
 			if ( m_slectLeft <= LEFT_SELECT.QUEST3_ITEM3 )
 			{
-				int num1 = (int)m_slectLeft;
-				int num2 = num1 % 3;
-				num1 /= 3;
-				QuestOne questOne = m_questDraw.GetQuestOne(num1);
+				int slot = (int)m_slectLeft;
+				int item = slot % 3;
+				slot /= 3;
+				QuestOne questOne = m_questDraw.GetQuestOne(slot);
 				AlchemyData alchemyData = questOne.GetAlchemyData();
 				if ( alchemyData == null )
 				{
@@ -1149,7 +1149,7 @@ public class GameMainScene : ParentScene
 				else
 				{
 					// Quest items show only the required id, with no count or object.
-					m_itemInfoMini.SetDraw(alchemyData.itemIds[num2],0,null);
+					m_itemInfoMini.SetDraw(alchemyData.itemIds[item],0,null);
 				}
 			}
 			else
@@ -1197,20 +1197,20 @@ public class GameMainScene : ParentScene
 	{
 		if ( m_slectLeft <= LEFT_SELECT.QUEST3_CLEAR )
 		{
-			int num1;
-			int num2;
+			int slot;
+			int item;
 			if ( m_slectLeft <= LEFT_SELECT.QUEST3_ITEM3 )
 			{
-				num1 = (int)m_slectLeft;
-				num2 = num1 % 3;
-				num1 /= 3;
+				slot = (int)m_slectLeft;
+				item = slot % 3;
+				slot /= 3;
 			}
 			else
 			{
-				num1 = ((int)m_slectLeft) - (int)(LEFT_SELECT.QUEST1_CLEAR);
-				num2 = -1;
+				slot = ((int)m_slectLeft) - (int)(LEFT_SELECT.QUEST1_CLEAR);
+				item = -1;
 			}
-			SetQuestItemCursor(num1,num2);
+			SetQuestItemCursor(slot,item);
 		}
 		else if ( m_slectLeft == LEFT_SELECT.SELECT_PRESENT_BOX )
 		{

@@ -149,9 +149,9 @@ public static class GlobalData
         return AliMain.GetBitArray(g_gameData.libraryFlag, no);
     }
     
-    public static void SetLangChange(AliLanguage.ALI_LANGUAGE jp)
+    public static void SetLangChange(AliLanguage.ALI_LANGUAGE lang)
     {
-        g_saveData.langChange = jp;
+        g_saveData.langChange = lang;
     }
 
     /// <summary>

@@ -17,17 +17,16 @@ public class BookData
 	/// <param name="list"></param>
 	public BookData(System.Collections.IList list)
 	{
-		// Column cursor; it shadows the id field, so this.id is needed for the field.
-		int id = 0;
+		int cnt = 0;
 
-		this.id = AliMain.AliStringNumber(list[id]);id++;
-		this.buy = AliMain.AliStringNumber(list[id]);id++;
+		this.id = AliMain.AliStringNumber(list[cnt]);cnt++;
+		this.buy = AliMain.AliStringNumber(list[cnt]);cnt++;
 		// Always five recipe slots, so every row must carry at least seven columns or the indexer
 		// throws.
 		alchemyId = new int[5];
 		for (int i = 0; i < alchemyId.Length; i++)
 		{
-			this.alchemyId[i] = AliMain.AliStringNumber(list[id]);id++;
+			this.alchemyId[i] = AliMain.AliStringNumber(list[cnt]);cnt++;
 		}
 	}
 }
@@ -52,16 +51,16 @@ public class CharaData
 	/// <param name="list"></param>
 	public CharaData(System.Collections.IList list)
 	{
-		int id = 0;
+		int cnt = 0;
 
-		this.id = AliMain.AliStringNumber(list[id]);id++;
-		this.exp = AliMain.AliStringNumber(list[id]);id++;
-		this.money = AliMain.AliStringNumber(list[id]);id++;
+		this.id = AliMain.AliStringNumber(list[cnt]);cnt++;
+		this.exp = AliMain.AliStringNumber(list[cnt]);cnt++;
+		this.money = AliMain.AliStringNumber(list[cnt]);cnt++;
 
-		this.battle = AliMain.AliStringNumber(list[id]);id++;
-		this.move = AliMain.AliStringNumber(list[id]);id++;
-		this.harvest = AliMain.AliStringNumber(list[id]);id++;
-		this.carry = AliMain.AliStringNumber(list[id]);id++;
+		this.battle = AliMain.AliStringNumber(list[cnt]);cnt++;
+		this.move = AliMain.AliStringNumber(list[cnt]);cnt++;
+		this.harvest = AliMain.AliStringNumber(list[cnt]);cnt++;
+		this.carry = AliMain.AliStringNumber(list[cnt]);cnt++;
 	}
 }
 

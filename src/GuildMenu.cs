@@ -119,8 +119,8 @@ public class GuildMenu : MonoBehaviour
 
                 if(day <= 0)
                 {
-                    int chainExp = GlobalData.GetCharaExp(m_charaId);
-                    CharaData charaData = GlobalFileData.GetCharaData(m_charaId, chainExp);
+                    int charaExp = GlobalData.GetCharaExp(m_charaId);
+                    CharaData charaData = GlobalFileData.GetCharaData(m_charaId, charaExp);
                     MapData mapData = GlobalFileData.GetMapData(mapId, charaData.harvest);
                     MapOneData mapOne = GlobalFileData.GetMapOneData(mapId);
 
@@ -452,8 +452,8 @@ public class GuildMenu : MonoBehaviour
 
             //所持金,日数情報を得る
 
-            int chainExp = GlobalData.GetCharaExp(m_charaId);
-            CharaData charaData = GlobalFileData.GetCharaData(m_charaId, chainExp);
+            int charaExp = GlobalData.GetCharaExp(m_charaId);
+            CharaData charaData = GlobalFileData.GetCharaData(m_charaId, charaExp);
             // Trip length comes from the move rank, while the return in OnPush uses the harvest
             // rank for the same map.
             MapData mapData = GlobalFileData.GetMapData(map, charaData.move);

@@ -346,15 +346,15 @@ public class KeyConfig : MonoBehaviour
             }
             else
             {
-                int is_end;
+                int choiceCount;
                 //現在の選択肢の数
                 if (m_tagNo == 0)
                 {
-                    is_end = m_keyboardBtn.Length;
+                    choiceCount = m_keyboardBtn.Length;
                 }
                 else
                 { 
-                    is_end = m_padBtn.Length;
+                    choiceCount = m_padBtn.Length;
                 }
                 // The grid is laid out in columns of 6 rows; the cursor index is column*6 + row.
                 int next = m_cursorNo;
@@ -366,9 +366,9 @@ public class KeyConfig : MonoBehaviour
                     if (next % 6 == 0)
                     {
                         next += 5;
-                        if(next >= is_end)
+                        if(next >= choiceCount)
                         {
-                            next = is_end - 1;
+                            next = choiceCount - 1;
                         }
                     }
                     else
@@ -381,18 +381,18 @@ public class KeyConfig : MonoBehaviour
                     if (next % 6 == 5)
                     {
                         next -= 5;
-                        if (next >= is_end)
+                        if (next >= choiceCount)
                         {
-                            next = is_end - 1;
+                            next = choiceCount - 1;
                         }
                     }
                     else
                     {
                         // Down past the last item in a short final column wraps to the top of that
-                        // column. Example: is_end 22, cursor 21 goes to 18.
-                        if(next+1 >= is_end)
+                        // column. Example: choiceCount 22, cursor 21 goes to 18.
+                        if(next+1 >= choiceCount)
                         {
-                            next = 6 * ((is_end - 1)/ 6);
+                            next = 6 * ((choiceCount - 1)/ 6);
                         }
                         else
                         {
@@ -410,16 +410,16 @@ public class KeyConfig : MonoBehaviour
                     {
                         // Left from the first column wraps to the same row of the last column,
                         // clamped when that column is short.
-                        next = 6* ((is_end - 1)/6) + next;
-                        if (next >= is_end)
+                        next = 6* ((choiceCount - 1)/6) + next;
+                        if (next >= choiceCount)
                         {
-                            next = is_end - 1;
+                            next = choiceCount - 1;
                         }
                     }
                 }
                 else if (GameInput.IsKeyOnDown(GameInput.INPUT_KEY_ID.INPUT_KEY_RIGHT))
                 {
-                    if (next + 6 < is_end)
+                    if (next + 6 < choiceCount)
                     {
                         next += 6;
                     }

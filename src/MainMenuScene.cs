@@ -303,7 +303,7 @@ public class MainMenuScene : ParentScene
 						num = 8;            //上限8
 
 					int[] it;
-					bool m_get = false;
+					bool boxFull = false;
 
 					//  アイテムテーブルを決める
 					if (!GlobalData.IsFlag(GlobalData.FLAG_ID.SCRIPT8_FLAG))
@@ -333,17 +333,17 @@ public class MainMenuScene : ParentScene
 						//  入手
 						get = GlobalData.AddPresentBoxItem(it[i]);
 						// An item that does not fit in the present box is zeroed so the window can
-						// skip it, and m_get tells the window that some were lost.
+						// skip it, and boxFull tells the window that some were lost.
 						if (!get)
 						{
-							m_get = true;
+							boxFull = true;
 							it[i] = 0;
 						}
 					}
 
 					//  アイテム入手画面表示
 					m_itemGetWindowMat.SetActive(true);
-					m_itemGetWindow.StartDraw(m_imageLoadManager, it, m_get, this.MapGetItemEnd);
+					m_itemGetWindow.StartDraw(m_imageLoadManager, it, boxFull, this.MapGetItemEnd);
 					m_phase = PHASE.MAP_ITEM_GET_WAIT_BI;
 					BWIn();
 				}

@@ -57,31 +57,31 @@ public class MainScene : MonoBehaviour
                 // Integer cross-multiplication tests for exact 16:9 without float rounding.
                 if (Screen.width * 9 != 16 * Screen.height)
                 {
-                    int maxRate = -1;
+                    int nearest = -1;
                     for (int i = 0; i < Screen.resolutions.Length; i++)
                     {
                         // Candidates are the resolutions that are exactly 16:9, and of those the
                         // one nearest the current width wins.
                         if (Screen.resolutions[i].width * 9 == 16 * Screen.resolutions[i].height)
                         {
-                            if (maxRate < 0)
+                            if (nearest < 0)
                             {
-                                maxRate = i;
+                                nearest = i;
                             }
                             else
                             {
-                                if (Mathf.Abs(Screen.width - Screen.resolutions[maxRate].width) > Mathf.Abs(Screen.width - Screen.resolutions[i].width))
+                                if (Mathf.Abs(Screen.width - Screen.resolutions[nearest].width) > Mathf.Abs(Screen.width - Screen.resolutions[i].width))
                                 {
-                                    maxRate = i;
+                                    nearest = i;
                                 }
                             }
                         }
 
                     }
 
-                    if (maxRate >= 0)
+                    if (nearest >= 0)
                     {
-                        Screen.SetResolution(Screen.resolutions[maxRate].width, Screen.resolutions[maxRate].height, true);
+                        Screen.SetResolution(Screen.resolutions[nearest].width, Screen.resolutions[nearest].height, true);
                     }
                 }
             }

@@ -5,8 +5,8 @@ public class UIParent : MonoBehaviour
 	public RectTransform[] m_vrUIParent;
 	public RectTransform[] m_sizeUI;
 
-	private float SCREEN_WIDTH = Screen.width;
-	private float SCREEN_HEIGHT = Screen.height;
+	private float m_screenWidth = Screen.width;
+	private float m_screenHeight = Screen.height;
 
 	/** -------------------------------------------------------------
 		@brief	倍率を返す。
@@ -32,8 +32,8 @@ public class UIParent : MonoBehaviour
 	{
 		// Scale by the smaller ratio so the 1280x720 layout fits, then stretch the canvas to fill
 		// the rest; 2560x1080 gives scale 1.5 and size 1706.67x720.
-		float perw = SCREEN_WIDTH / 1280.0f;
-		float perh = SCREEN_HEIGHT / 720.0f;
+		float perw = m_screenWidth / 1280.0f;
+		float perh = m_screenHeight / 720.0f;
 		float perMin = perw;
 		if (perMin > perh) perMin = perh;
 
@@ -44,8 +44,8 @@ public class UIParent : MonoBehaviour
 
 		RectTransform rect = GetComponent<RectTransform>();
 		Vector2 size = rect.sizeDelta;
-		size.x = SCREEN_WIDTH / perMin;
-		size.y = SCREEN_HEIGHT / perMin;
+		size.x = m_screenWidth / perMin;
+		size.y = m_screenHeight / perMin;
 		rect.sizeDelta = size;
 
 		//	親を左右に分割する。
@@ -81,10 +81,10 @@ public class UIParent : MonoBehaviour
 	*/
 	void Update()
 	{
-		if( SCREEN_WIDTH != Screen.width || SCREEN_HEIGHT != Screen.height )
+		if( m_screenWidth != Screen.width || m_screenHeight != Screen.height )
 		{
-			SCREEN_WIDTH = Screen.width;
-			SCREEN_HEIGHT = Screen.height;
+			m_screenWidth = Screen.width;
+			m_screenHeight = Screen.height;
 			// Reruns the layout whenever the screen resolution changes.
 			Start();
 		}
